@@ -252,6 +252,7 @@ public static class Cenas
 			c.center = new Vector3(0, 0.35f, 0);
 			c.size = new Vector3(1.2f, 0.5f, 3);
 			sons.audioBuracos[i] = b.AddComponent<AudioSource>();
+			sons.audioBuracos[i].clip = new AudioClip { name = "buraco" };
 			foreach (string p in new[] { "Particula1", "Particula2" }) Novo(p, b.transform, typeof(ParticleSystem), typeof(MeshRenderer));
 			b.SetActive(false);
 			return b;
@@ -276,7 +277,7 @@ public static class Cenas
 
 		dispara.drone = Novo("drone", null, 4.7f, 10, -5.4f, typeof(Drone), typeof(MeshRenderer), typeof(Animation));
 		dispara.drone.transform.rotation = Quaternion.Euler(270, 90, 0);
-		dispara.drone.AddComponent<BoxCollider>();
+		dispara.drone.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1.5f);
 		dispara.laser1 = Novo("laser1", dispara.drone.transform, typeof(Rigidbody));
 		dispara.laser1.tag = "Laser";
 		dispara.laser1.transform.localPosition = new Vector3(0, 0.07f, 0.279211f);

@@ -59,6 +59,8 @@ public static class Tela
 		s.AppendLine(string.Format(CultureInfo.InvariantCulture, "== screen at {0:F1} s, time scale {1:0.##}", Motor.TempoReal, Time.timeScale));
 		s.AppendLine("camera: " + Nomes(Mira.Cameras().Where(c => c.tag == "MainCamera").Select(c => c.name + " " + c.transform.position)));
 		s.AppendLine("text: " + Nomes(Ativos<TextMesh>().Where(t => t.text != "" && Mira.Visivel(t.transform)).Select(t => "[" + t.text.Replace("\n", " ") + "]")));
+		s.AppendLine("objects: " + Nomes(Ativos<BoxCollider>().Where(b => b.enabled && b.GetComponent<MeshRenderer>() != null && Mira.Visivel(b.transform))
+			.Select(b => b.name + Material(b.GetComponent<MeshRenderer>()))));
 		s.AppendLine("gui: " + Nomes(Ativos<GUITexture>().Where(g => g.enabled).Select(g => g.name)));
 		s.AppendLine("gui text: " + Nomes(Ativos<GUIText>().Where(g => g.enabled).Select(g => g.name + " " + g.text)));
 		GameObject heroi = GameObject.FindGameObjectWithTag("HeroController");
@@ -68,6 +70,11 @@ public static class Tela
 		Esvaziar(s, "opened", Application.enderecosAbertos);
 		Esvaziar(s, "log", Debug.linhas);
 		return s.ToString();
+	}
+
+	static string Material(Renderer r)
+	{
+		return r.sharedMaterial == null || r.sharedMaterial.name.EndsWith("(Instance)") ? "" : " (" + r.sharedMaterial.name + ")";
 	}
 
 	static void Esvaziar(StringBuilder s, string titulo, List<string> linhas)
