@@ -37,9 +37,11 @@ public static class Cenas
 	static readonly Vector3 frente = new Vector3(0, 0, 3);
 
 	static Transform guardados;
+	static readonly List<GameObject> criados = new List<GameObject>();
 
 	static void Jogo()
 	{
+		criados.Clear();
 		guardados = Novo("Placeholders", null, 0, -1000, 0).transform;
 
 		// The controllers come first, in the order their Awakes read each other.
@@ -89,7 +91,7 @@ public static class Cenas
 		sons.audioMusica.clip = sons.musicaMenu;
 		sons.audioMusica.loop = true;
 
-		foreach (MonoBehaviour m in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour))) Preencher(m);
+		foreach (MonoBehaviour m in criados.ToList().SelectMany(g => g.GetComponents<MonoBehaviour>())) Preencher(m);
 	}
 
 	static void Heroi(ControladorDisparaObstaculos dispara, ControladorMudancaMenus menus, ControladorTutorial tutorial, ControladorAcoesMenus acoesMenus, ControladorIdioma idioma)
@@ -512,7 +514,9 @@ public static class Cenas
 	static void Cenario()
 	{
 		GameObject heroi = GameObject.FindGameObjectWithTag("HeroController");
-		Novo("Nuvens", null, 30, 8, 20, typeof(ObjectScroller)).GetComponent<ObjectScroller>().vel = -1;
+		ObjectScroller nuvens = Novo("Nuvens", null, 30, 8, 20, typeof(ObjectScroller)).GetComponent<ObjectScroller>();
+		nuvens.vel = -1;
+		nuvens.minPos = -30;
 		Novo("BlocoFlutuante", null, -3, -29, 3, typeof(FloatBlock));
 		Novo("LuzVolumetrica", null, 0, 4, 0, typeof(MeshRenderer), typeof(LuzVolumetrica));
 		Novo("Engrenagem", null, 6, 5, 2, typeof(SimpleRotate));
@@ -524,10 +528,13 @@ public static class Cenas
 		Novo("Agua2", null, 0, -3, 20, typeof(WaterBase), typeof(GerstnerDisplace));
 		GameObject reflexo = Novo("CameraReflexo", null, 0, -500, 0, typeof(Camera), typeof(ObliqueNear));
 		reflexo.GetComponent<ObliqueNear>().plane = Novo("PlanoAgua", null, 0, -3, 0).transform;
-		// Zones the hero runs through on the first wall set: a light that dims and a shadow that appears.
-		Transform conjunto = (UnityEngine.Object.FindObjectOfType(typeof(ControlaCenario)) as ControlaCenario).paredesVetorStandard[0].transform;
-		Zona("ZonaLuz", conjunto, 6, typeof(ReguladorIntensidade));
-		Zona("ZonaSombra", conjunto, 16, typeof(ShadowCaster));
+		// Zones the hero runs through on the first wall set of each look: a light that dims and a shadow that appears.
+		ControlaCenario cenario = UnityEngine.Object.FindObjectOfType(typeof(ControlaCenario)) as ControlaCenario;
+		foreach (MoveObjectConstant conjunto in new[] { cenario.paredesVetorStandard[0], cenario.paredesVetorGrid[0] })
+		{
+			Zona("ZonaLuz", conjunto.transform, 6, typeof(ReguladorIntensidade));
+			Zona("ZonaSombra", conjunto.transform, 16, typeof(ShadowCaster));
+		}
 	}
 
 	// ---- building blocks ----
@@ -538,6 +545,7 @@ public static class Cenas
 	static GameObject Novo(string nome, Transform pai, float x, float y, float z, Type[] tipos, bool local)
 	{
 		GameObject g = new GameObject(nome);
+		criados.Add(g);
 		if (pai != null) g.transform.parent = pai;
 		if (local || pai == null) g.transform.localPosition = new Vector3(x, y, z);
 		else g.transform.position = pai.position + new Vector3(x, y, z);
@@ -613,8 +621,9 @@ public static class Cenas
 
 	static void Zona(string nome, Transform pai, float x, Type tipo)
 	{
-		BoxCollider c = Novo(nome, pai, x, -0.3f, -5.4f, tipo).AddComponent<BoxCollider>();
-		c.size = new Vector3(4, 0.6f, 3);
+		GameObject zona = Novo(nome, pai, x, -0.3f, -5.4f, tipo);
+		zona.AddComponent<BoxCollider>().size = new Vector3(4, 0.6f, 3);
+		if (zona.GetComponent<ShadowCaster>() is ShadowCaster sombra) (sombra.characterShadowEmisser = Novo("characterShadowEmisser", zona.transform)).SetActive(false);
 	}
 
 	/// <summary>A popup in front of a camera, laid out at its open size (the menu script closes it).</summary>

@@ -133,6 +133,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type tipo) { return componentes.FirstOrDefault(tipo.IsInstanceOfType); }
 		public T GetComponent<T>() where T : class { return componentes.OfType<T>().FirstOrDefault(); }
+		public T[] GetComponents<T>() where T : class { return componentes.OfType<T>().ToArray(); }
 
 		/// <summary>By class name, or the name of one of its base classes.</summary>
 		public Component GetComponent(string tipo)
