@@ -34,7 +34,6 @@ public static class Cenas
 	static readonly Vector3 camOpcoes = new Vector3(100, 0, -10), camLoja = new Vector3(200, 0, -10),
 		camSelect = new Vector3(300, 0, -10), camCreditos = new Vector3(400, 0, -10), camFinal = new Vector3(500, 0, -10),
 		camHud = new Vector3(0, -200, -10);
-	static readonly Vector3 frente = new Vector3(0, 0, 3);
 
 	static Transform guardados;
 	static readonly List<GameObject> criados = new List<GameObject>();
@@ -79,7 +78,7 @@ public static class Cenas
 		dispara.posCameraCluster = new Vector3(0.6f, 1.6f, -9);
 		dispara.rotCameraCluster = new Vector3(8, 350, 0);
 
-		Heroi(dispara, menus, tutorial, acoesMenus, idioma);
+		Heroi(dispara, menus, tutorial, acoesMenus);
 		Pista(dispara, controlaFase, cenario, pool, sons);
 		MenuPrincipal(menus, acoesMenus, idioma, camMain.transform);
 		Telas(menus, acoesMenus, idioma, controlaFase);
@@ -94,7 +93,7 @@ public static class Cenas
 		foreach (MonoBehaviour m in criados.ToList().SelectMany(g => g.GetComponents<MonoBehaviour>())) Preencher(m);
 	}
 
-	static void Heroi(ControladorDisparaObstaculos dispara, ControladorMudancaMenus menus, ControladorTutorial tutorial, ControladorAcoesMenus acoesMenus, ControladorIdioma idioma)
+	static void Heroi(ControladorDisparaObstaculos dispara, ControladorMudancaMenus menus, ControladorTutorial tutorial, ControladorAcoesMenus acoesMenus)
 	{
 		GameObject heroi = Novo("Hero", null, -1.759758f, -0.2186108f, -5.425896f);
 		heroi.tag = "HeroController";
