@@ -337,6 +337,7 @@ public static class Cenas
 		idioma.shopPausedText = Rotulo(Botao("Shop", acoesMenus.hudsMenuPaused.transform, 0, -0.6f, 0.8f, 0.4f));
 		Botao("Options", acoesMenus.hudsMenuPaused.transform, 1.2f, -0.6f, 0.8f, 0.4f);
 		acoesMenus.hudsMenuPaused.SetActive(false);
+		menus.hudsPause = acoesMenus.hudsMenuPaused;
 		menus.mask = Novo("Mask", camMain, 0, 0, 0.5f, typeof(MeshRenderer));
 		ControladorAcoes acoes = UnityEngine.Object.FindObjectOfType(typeof(ControladorAcoes)) as ControladorAcoes;
 		acoes.maskReset = Novo("MaskReset", camMain, 0, 0, 0.4f, typeof(MeshRenderer));
