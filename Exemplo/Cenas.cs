@@ -129,11 +129,13 @@ public static class Cenas
 		acoes.katana.AddComponent<MeshRenderer>();
 		acoes.katana.transform.parent.gameObject.AddComponent<Animation>();
 
-		// The Garuda bird flies along the track; its box sweeps the walls.
+		// The Garuda bird flies along the track; the box that Garuda and Impu switch on stands just ahead of the hero, turned to the track.
 		acoes.efeitoGaruda = Novo("EfeitoGaruda", null, -0.8f, 0.9f, -5.4f);
 		acoes.efeitoGaruda.AddComponent<TrailRenderer>();
 		acoes.efeitoGaruda.AddComponent<Rigidbody>();
-		Garuda garuda = NovoGaruda("Garuda", acoes.efeitoGaruda.transform, true);
+		Garuda garuda = NovoGaruda("Garuda", heroi.transform, true);
+		garuda.transform.localPosition = new Vector3(0, 1.12f, 1.16f);
+		garuda.transform.localRotation = Quaternion.Euler(0, -90, 0);
 		garuda.GetComponent<BoxCollider>().enabled = false;
 
 		acoes.efeitoPhoenix = Novo("EfeitoPhoenix", heroi.transform);
