@@ -253,7 +253,7 @@ public static class Cenas
 			b.tag = "Buraco";
 			BoxCollider c = b.AddComponent<BoxCollider>();
 			c.center = new Vector3(0, 0.35f, 0);
-			c.size = new Vector3(1.2f, 0.5f, 3);
+			c.size = new Vector3(0.8f, 0.5f, 3);
 			sons.audioBuracos[i] = b.AddComponent<AudioSource>();
 			sons.audioBuracos[i].clip = new AudioClip { name = "buraco" };
 			foreach (string p in new[] { "Particula1", "Particula2" }) Novo(p, b.transform, typeof(ParticleSystem), typeof(MeshRenderer));
@@ -327,9 +327,6 @@ public static class Cenas
 		Novo("imagem", menus.popupItem.transform, typeof(MeshRenderer));
 		Rotulo("texto", menus.popupItem.transform, 0, 0.4f);
 		Botao("okPopupItem", menus.popupItem.transform, 0, -0.4f, 0.8f, 0.4f);
-		menus.popupBoost = Popup("PopupBoost", camMain);
-		idioma.popupBoostText = Rotulo("popupBoostText", menus.popupBoost.transform, 0, 0.4f);
-		Botao("okPopupBoost", menus.popupBoost.transform, 0, -0.4f, 0.8f, 0.4f);
 
 		// The pause screen and the fade masks ride in front of the game camera.
 		acoesMenus.hudsMenuPaused = Novo("HudsMenuPaused", camMain, 0, 0, 2.6f);
@@ -478,6 +475,10 @@ public static class Cenas
 		controlaFase.heroisWin = new[] { Novo("TomoeWin", final, typeof(Animation), typeof(StandbyAnim)), Novo("HayateWin", final, typeof(Animation), typeof(StandbyAnim)) };
 		foreach (GameObject h in controlaFase.heroisWin) { h.GetComponent<StandbyAnim>().isVictory = true; h.SetActive(false); }
 		controlaFase.hudEndGame.SetActive(false);
+		// The boost popup shows at the story's first ending, over the results.
+		menus.popupBoost = Popup("PopupBoost", controlaFase.cameraFinal.transform);
+		idioma.popupBoostText = Rotulo("popupBoostText", menus.popupBoost.transform, 0, 0.4f);
+		Botao("okPopupBoost", menus.popupBoost.transform, 0, -0.4f, 0.8f, 0.4f);
 		controlaFase.screenshotPlane = Novo("ScreenshotPlane", final, 0, 0, 1, typeof(Animation));
 		Novo("Cubo", controlaFase.screenshotPlane.transform, typeof(MeshRenderer));
 		controlaFase.screenshotPlane.SetActive(false);

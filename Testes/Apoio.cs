@@ -91,7 +91,7 @@ public static class Partida
 			if (dx < 1.9f && dx > 0.4f && l.rigidbody.velocity.x < 0) return l.transform.position.y < 0.8f ? "space" : "b";
 		}
 		foreach (GameObject b in GameObject.FindGameObjectsWithTag("Buraco"))
-			if (b.transform.position.x - hx < 1.75f && b.transform.position.x - hx > 1.45f) return "space";
+			if (b.transform.position.x - hx < 1.85f && b.transform.position.x - hx > 1.3f) return "space";
 		foreach (GameObject p in Paredes())
 		{
 			float x = p.transform.position.x, y = p.transform.position.y, dx = x - hx;
