@@ -246,7 +246,7 @@ public class CorridaTestes
 	}
 
 	[Fact]
-	public void GolpeSoQuebraParedeDoSeuLado()
+	public void WallSideAgainstWallType()
 	{
 		Correr(3, ("qtdeJogada", 16));
 		Calma();
@@ -268,7 +268,7 @@ public class CorridaTestes
 	}
 
 	[Fact]
-	public void MoedasBonusEBoost()
+	public void CoinsBonusChainAndBoostBar()
 	{
 		Correr(3, ("zerouTomoe", 1), ("quantidadeDoublePoints", 1));
 		Calma();
@@ -320,7 +320,7 @@ public class CorridaTestes
 	}
 
 	[Fact]
-	public void RecompensasDasPartidasEPhoenixPorNivel()
+	public void PlayCountRewardsAndPhoenixPerLevel()
 	{
 		Correr(3, ("qtdeJogada", 3), ("quantidadeLife", 1), ("levelLife", 1));
 		Calma();
