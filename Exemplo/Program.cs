@@ -1,9 +1,7 @@
 // The start: does Unity's part. It registers the scenes, runs the frames and feeds the player's
 // input, one command a line from standard input, until the input ends or the game quits.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using UnityEngine;
 
 public static class Program
