@@ -57,7 +57,8 @@ namespace UnityEngine
 		public static bool GetKeyDown(string tecla) { return teclas.Contains(tecla); }
 		public static bool GetKeyDown(KeyCode tecla) { return teclas.Contains(tecla.ToString().ToLowerInvariant()); }
 		public static bool anyKeyDown { get { return teclas.Count > 0; } }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
+		/// <summary>The device's tilt, as the host gives it (none by default).</summary>
+		public static Vector3 acceleration { get; set; }
 	}
 
 	public static class Screen
