@@ -115,7 +115,6 @@ namespace UnityEngine
 			Carregando = true;
 			try { niveis[indice].Value(); }
 			finally { Carregando = false; }
-			Application.loadedLevel = indice;
 			Application.loadedLevelName = niveis[indice].Key;
 			foreach (GameObject g in Objetos.Skip(primeiro).Where(o => o.transform.parent == null).ToList()) Despertar(g);
 		}

@@ -79,9 +79,8 @@ namespace UnityEngine
 		}
 
 		public static string loadedLevelName { get; internal set; }
-		public static int loadedLevel { get; internal set; }
 
-		internal static void Reiniciar() { enderecosAbertos.Clear(); loadedLevelName = null; loadedLevel = -1; }
+		internal static void Reiniciar() { enderecosAbertos.Clear(); loadedLevelName = null; }
 
 		/// <summary>The level is loaded at the end of the frame, as in Unity.</summary>
 		public static void LoadLevel(int indice) { Motor.PedirNivel(indice, null); }
