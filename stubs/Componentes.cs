@@ -407,11 +407,17 @@ namespace UnityEngine
 		public bool loop;
 		public bool isPlaying { get; private set; }
 
-		public void Play() { isPlaying = true; Tocar(clip); }
+		public void Play() { isPlaying = Tocar(clip); }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip som) { Tocar(som); }
 		public void PlayOneShot(AudioClip som, float volume) { Tocar(som); }
-		static void Tocar(AudioClip som) { tocados.Add(som == null ? "(none)" : som.name); }
+		// Unity plays no source that is disabled or on an inactive object.
+		bool Tocar(AudioClip som)
+		{
+			if (!enabled || !gameObject.activeInHierarchy) return false;
+			tocados.Add(som == null ? "(none)" : som.name);
+			return true;
+		}
 	}
 }
