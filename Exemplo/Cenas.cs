@@ -76,7 +76,7 @@ public static class Cenas
 		menus.posCameraSelect = camSelect;
 		menus.posCameraCreditos = camCreditos;
 		dispara.posCameraCluster = new Vector3(0.6f, 1.6f, -9);
-		dispara.rotCameraCluster = new Vector3(8, 350, 0);
+		dispara.rotCameraCluster = new Vector3(8, 10, 0);
 
 		Heroi(dispara, menus, tutorial, acoesMenus);
 		Pista(dispara, controlaFase, cenario, pool, sons);
@@ -249,7 +249,7 @@ public static class Cenas
 		sons.audioBuracos = new AudioSource[4];
 		cenario.buraco = Enumerable.Range(0, 4).Select(i =>
 		{
-			GameObject b = Novo("Buraco" + i, null, -20, -0.7f, -5.4f);
+			GameObject b = Novo("Buraco" + i, null, -20, -0.7f, -5.4f, typeof(MeshRenderer));
 			b.tag = "Buraco";
 			BoxCollider c = b.AddComponent<BoxCollider>();
 			c.center = new Vector3(0, 0.35f, 0);
@@ -281,7 +281,7 @@ public static class Cenas
 		dispara.drone = Novo("drone", null, 4.7f, 10, -5.4f, typeof(Drone), typeof(MeshRenderer), typeof(Animation));
 		dispara.drone.transform.rotation = Quaternion.Euler(270, 90, 0);
 		dispara.drone.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1.5f);
-		dispara.laser1 = Novo("laser1", dispara.drone.transform, typeof(Rigidbody));
+		dispara.laser1 = Novo("laser1", dispara.drone.transform, typeof(Rigidbody), typeof(MeshRenderer));
 		dispara.laser1.tag = "Laser";
 		dispara.laser1.transform.localPosition = new Vector3(0, 0.07f, 0.279211f);
 		dispara.laser1.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
