@@ -60,7 +60,7 @@ public static class Tela
 		s.AppendLine("camera: " + Nomes(Mira.Cameras().Where(c => c.tag == "MainCamera").Select(c => c.name + " " + c.transform.position)));
 		s.AppendLine("text: " + Nomes(Ativos<TextMesh>().Where(t => t.text != "" && Mira.Visivel(t.transform)).Select(t => "[" + t.text.Replace("\n", " ") + "]")));
 		s.AppendLine("objects: " + Nomes(Ativos<BoxCollider>().Where(b => b.enabled && b.GetComponent<MeshRenderer>() != null && Mira.Visivel(b.transform))
-			.Select(b => b.name + Material(b.GetComponent<MeshRenderer>()))));
+			.Select(b => b.name + Material(b.GetComponent<MeshRenderer>()) + " at " + b.transform.position)));
 		s.AppendLine("gui: " + Nomes(Ativos<GUITexture>().Where(g => g.enabled).Select(g => g.name)));
 		s.AppendLine("gui text: " + Nomes(Ativos<GUIText>().Where(g => g.enabled).Select(g => g.name + " " + g.text)));
 		GameObject heroi = GameObject.FindGameObjectWithTag("HeroController");

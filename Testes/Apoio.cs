@@ -53,7 +53,8 @@ public static class Partida
 
 	public static string C(string linha) { return Jogador.Executar(linha); }
 
-	public static string Tela() { return C("screen"); }
+	/// <summary>The screen, without the positions that a player reads to dodge.</summary>
+	public static string Tela() { return System.Text.RegularExpressions.Regex.Replace(C("screen"), @" at \([^)]*\)", ""); }
 
 	public static T Achar<T>() where T : UnityEngine.Object { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
