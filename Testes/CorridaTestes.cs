@@ -124,6 +124,9 @@ public class CorridaTestes
 	public void Death()
 	{
 		Correr(3, ("qtdeJogada", 1));
+		// A wall set swap with floor holes is under way when the hero dies.
+		ControlaCenario cenario = Achar<ControlaCenario>();
+		Disparador.StartCoroutine(cenario.startMudaParede(true, Color.white));
 		// The first wall, low and neutral, is not jumped.
 		C("wait 2");
 		Assert.True(Heroi.estaMorto);
@@ -149,6 +152,12 @@ public class CorridaTestes
 		Assert.Contains("gui text: goldenItem x1", tela);
 		// No boost button before the story is finished.
 		Assert.Contains("rollButton, bonus,", tela);
+		// The restart stopped that swap: the next one, without holes, leaves the floor still.
+		Disparador.StartCoroutine(cenario.startMudaParede(false, Color.white));
+		Jogar(30, () => cenario.getContadorParedes() == 1);
+		float chao = cenario.chaos[0].transform.localPosition.x;
+		C("wait 1");
+		Assert.Equal((1, chao), (cenario.getContadorParedes(), cenario.chaos[0].transform.localPosition.x));
 	}
 
 	[Fact]

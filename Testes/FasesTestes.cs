@@ -27,9 +27,10 @@ public class FasesTestes
 		Assert.Contains("sounds: dead", tela);
 		Assert.Equal(Vector3.zero, parede.rigidbody.velocity);
 		C("wait 4");
-		// The run starts again; next comes an upper moving wall, drifting down.
+		// The run starts again, with the roof hidden as at the start; next comes an upper moving wall, drifting down.
 		GameObject movel = GameObject.Find("ParedeMovel0");
 		Assert.False(Heroi.estaMorto);
+		Assert.False(GameObject.Find("Teto").transform.Find("TetoParteLivre").gameObject.activeSelf);
 		Assert.True(movel.transform.position.y > 2.5f);
 		// Drifting down at 0.35 to 0.65 of the speed over 2.5.
 		Assert.InRange(movel.rigidbody.velocity.y, -1.0075f, -0.5425f);

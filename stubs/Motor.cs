@@ -267,11 +267,19 @@ namespace UnityEngine
 
 		internal static void PararRotinas(MonoBehaviour dono, string nome)
 		{
-			foreach (Rotina r in rotinas.Where(x => x.dono == dono && (nome == null || x.nome == nome)).ToList())
-			{
-				r.fim = true;
-				rotinas.Remove(r);
-			}
+			foreach (Rotina r in rotinas.Where(x => x.dono == dono && (nome == null || x.nome == nome)).ToList()) Parar(r);
+		}
+
+		/// <summary>Stops the coroutine that runs those steps.</summary>
+		internal static void PararRotina(MonoBehaviour dono, IEnumerator passos)
+		{
+			foreach (Rotina r in rotinas.Where(x => x.dono == dono && x.passos == passos).ToList()) Parar(r);
+		}
+
+		static void Parar(Rotina r)
+		{
+			r.fim = true;
+			rotinas.Remove(r);
 		}
 
 		static void Passo(Rotina r)

@@ -242,6 +242,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string metodo) { Motor.PararRotinas(this, metodo); }
+		public void StopCoroutine(IEnumerator rotina) { Motor.PararRotina(this, rotina); }
 		public void StopAllCoroutines() { Motor.PararRotinas(this, null); }
 	}
 

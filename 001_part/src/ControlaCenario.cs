@@ -41,6 +41,8 @@ public class ControlaCenario : MonoBehaviour
 
 	private Transform tetoMestre;
 
+	private IEnumerator rotinaMudaParede;
+
 	public bool disparaBuraco;
 
 	public float minPos = 16;
@@ -354,7 +356,7 @@ public class ControlaCenario : MonoBehaviour
 			for (int i = 0; i < chaos.Length; i++)
 			{
 				GameObject chao = chaos[i];
-				chao.transform.localPosition = new Vector3(chao.transform.localPosition.x + Time.smoothDeltaTime * velChao, chao.transform.localPosition.y, chao.transform.localPosition.z);
+				chao.transform.localPosition = new Vector3(chao.transform.localPosition.x + Time.deltaTime * velChao, chao.transform.localPosition.y, chao.transform.localPosition.z);
 				// A tile whose hole has been detached elsewhere has no children but still has its
 				// renderer off. Turning the renderer back on here keeps the floor from showing a
 				// gap with nothing in it.
@@ -441,12 +443,13 @@ public class ControlaCenario : MonoBehaviour
 
 	public virtual IEnumerator startMudaParede(bool habilitaChao, Color cor)
 	{
-		yield return StartCoroutine(mudaParede(habilitaChao, cor));
+		rotinaMudaParede = mudaParede(habilitaChao, cor);
+		yield return StartCoroutine(rotinaMudaParede);
 	}
 
 	public virtual void pararMudaParede()
 	{
-		StopCoroutine("mudaParede");
+		StopCoroutine(rotinaMudaParede);
 	}
 
 	/// <summary>
@@ -690,7 +693,7 @@ public class ControlaCenario : MonoBehaviour
 		teto.localPosition = posInicialTeto;
 		((Component)(object)teto).gameObject.active = false;
 		((Component)(object)tetoMestre).gameObject.SetActive(true);
-		((Component)(object)teto).gameObject.SetActive(true);
+		((Component)(object)teto).gameObject.SetActive(false);
 		tetoMestre.position = posInicialTetoMestre;
 		pararMudaParede();
 	}
