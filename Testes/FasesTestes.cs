@@ -106,12 +106,12 @@ public class FasesTestes
 		Jogar(5, () => cenario.buraco[0].activeInHierarchy);
 		Assert.False(cenario.buraco[0].transform.parent.renderer.enabled);
 		Assert.InRange(cenario.buraco[0].transform.position.x, 15, 20);
-		// Barriers: each call pushes one of them 45 px further out, left first.
+		// Barriers: each call slides one of them 45 px further in, left first.
 		float esquerda = fase.barreiraEsquerda.pixelInset.x, direita = fase.barreiraDireita.pixelInset.x;
 		fase.atualizaBarreiras();
 		fase.atualizaBarreiras();
 		C("wait 1");
-		Assert.Equal((esquerda - 45, direita + 45), (fase.barreiraEsquerda.pixelInset.x, fase.barreiraDireita.pixelInset.x));
+		Assert.Equal((esquerda + 45, direita - 45), (fase.barreiraEsquerda.pixelInset.x, fase.barreiraDireita.pixelInset.x));
 	}
 
 	/// <summary>Plays with an Impu shield up whenever one is at hand.</summary>
@@ -144,6 +144,8 @@ public class FasesTestes
 		Assert.True(fase.hudEndGame.activeSelf && fase.heroisWin[0].activeSelf);
 		Assert.Equal((Heroi.getDistancia() + "m", Salvo.moedas + ""), (fase.metrosEstatistica.text, fase.goldEstatistica.text));
 		Assert.Equal(1, PlayerPrefs.GetInt("zerouTomoe"));
+		// The end screen keeps its picture of the last frame.
+		Assert.True(fase.screenshotPlane.activeSelf && fase.screenshotPlane.transform.Find("Cubo").renderer.material.mainTexture != null);
 	}
 
 	[Fact]
@@ -156,11 +158,11 @@ public class FasesTestes
 		JogarProtegido(300, () => fase.counterSegundos >= 179.5f);
 		Assert.True(fase.acabou);
 		Assert.Equal((7, 180f), (p.fase, fase.countToNextFase));
-		// Each whole minute a checkpoint comes, with spawning stopped for it.
+		// Each whole minute a checkpoint comes, with spawning stopped for it; it is sent once and comes down the track.
 		Jogar(0.5f);
 		Assert.True(Dispara.stopAll);
-		Assert.InRange(fase.checkPoint.transform.position.x, 12, 12.62f);
-		Jogar(0.5f);
+		Assert.Equal(12.617714f - 0.5f * Dispara.getVelocidade(), fase.checkPoint.transform.position.x, 1);
+		Jogar(5, () => p.fase == 8);
 		Assert.Equal((8, 195f), (p.fase, fase.countToNextFase));
 		Assert.Equal((1.55f + 0.08f * 8) * 2.5f, Dispara.getVelocidade(), 4);
 		// The player stops: the armed Phoenix brings the hero back once, then the run is over.
@@ -281,7 +283,7 @@ public class FasesTestes
 		}
 		// Past the last stage survival adds a stage after 5 s, then every 15 s, and a checkpoint at each whole minute.
 		Assert.Equal((6, 185f), (p.fase, fase.countToNextFase));
-		Assert.InRange(fase.checkPoint.transform.position.x, 12.4f, 12.62f);
+		Assert.InRange(fase.checkPoint.transform.position.x, 12.3f, 12.5f);
 		Relogio(fase, 185.01f);
 		Assert.Equal((7, 200f), (p.fase, fase.countToNextFase));
 	}

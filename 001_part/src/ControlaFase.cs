@@ -49,6 +49,8 @@ public class ControlaFase : MonoBehaviour
 
     public float countToNextFase;
     private float countToNextCheckpoint;
+    private int minutoCheckpoint;
+    private Texture2D texturaScreenshot;
 
     private float lastCounterSegundos;
     private float lastCountToNextFase;
@@ -122,6 +124,7 @@ public class ControlaFase : MonoBehaviour
        counterSegundos =0;
         countToNextFase=0;
         countToNextCheckpoint=0;
+        minutoCheckpoint=0;
         posCheckPoint= new Vector3(12.617714f,1.070677f,-5.670644f);
         // Parks the checkpoint object off to the left and stops it until FixedUpdate launches it
         // again.
@@ -153,6 +156,9 @@ public class ControlaFase : MonoBehaviour
         cameraInicial.active = true;
 
         screenshotPlane.SetActive(false);
+        // The screenshot texture is only referenced by the plane's materials, so it is freed once
+        // the plane is hidden.
+        Destroy(texturaScreenshot);
         hudEndGame.SetActive(false);
         zerou =false;
         acabou=false;
@@ -171,6 +177,7 @@ public class ControlaFase : MonoBehaviour
         counterSegundos = lastCounterSegundos;
         countToNextFase = lastCountToNextFase;
         countToNextCheckpoint = lastCountToNextCheckpoint;
+        minutoCheckpoint = 0;
 
         checkPoint.transform.position = new Vector3(-32.617714f,1.070677f,-5.670644f);
         checkPoint.rigidbody.velocity = Vector3.zero;
@@ -268,6 +275,7 @@ public class ControlaFase : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         //cria uma textura com o frame da main camera
         Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
+        texturaScreenshot = texture;
         // ReadPixels must come after the frame has finished rendering, or it would capture an
         // incomplete back buffer.
         yield return new WaitForEndOfFrame();
@@ -348,9 +356,6 @@ public class ControlaFase : MonoBehaviour
         
         saveSystem.zerouStandard();
         saveSystem.saveGame();
-        // The screenshot texture is only referenced by the plane's materials, so it is freed here
-        // once the sequence ends.
-        Destroy(texture);
     }
 
      /// <summary>
@@ -505,9 +510,10 @@ public class ControlaFase : MonoBehaviour
                 parametros.fase++;
                 StartCoroutine (controladorDisparaObjetos.atualizaIntervalosTempo(false,cor));
             }
-            // Fires when the rounded counter is a multiple of 60. The small advance of the counter
-            // here is part of that step.
-            if( Mathf.RoundToInt(counterSegundos)%60 ==0){
+            // Fires once when the rounded counter reaches a multiple of 60. The small advance of
+            // the counter here is part of that step.
+            if( Mathf.RoundToInt(counterSegundos)%60 ==0 && Mathf.RoundToInt(counterSegundos) != minutoCheckpoint){
+                minutoCheckpoint = Mathf.RoundToInt(counterSegundos);
                 counterSegundos+= Time.deltaTime;
 
                 controladorDisparaObjetos.stopAll =true;
@@ -576,10 +582,10 @@ public class ControlaFase : MonoBehaviour
     }
 
     public void  atualizaBarreiras (){
-        // Each call moves one barrier 45 px outward, alternating right and left, starting with the
+        // Each call slides one barrier 45 px inward, alternating right and left, starting with the
         // side flagged in isBarreiraDireita.
-        if (isBarreiraDireita) StartCoroutine(moveBarreira(barreiraDireita.pixelInset.x+45,true));
-        else StartCoroutine(moveBarreira(barreiraEsquerda.pixelInset.x-45,false));
+        if (isBarreiraDireita) StartCoroutine(moveBarreira(barreiraDireita.pixelInset.x-45,true));
+        else StartCoroutine(moveBarreira(barreiraEsquerda.pixelInset.x+45,false));
         isBarreiraDireita = !isBarreiraDireita;
     }
 }
