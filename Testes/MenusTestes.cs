@@ -85,7 +85,9 @@ public class MenusTestes
 		C("tap Pause");
 		Assert.False(hudPausa.activeSelf);
 		Assert.Equal(1, Time.timeScale);
-		Assert.True(sons.audioMusica.isPlaying);
+		// What played before the pause plays again; the intro's footsteps, stopped before it, stay silent.
+		Assert.True(sons.audioMusica.isPlaying && sons.audiHeroLoop.isPlaying);
+		Assert.False(sons.audioHero.isPlaying);
 		Assert.Contains("pauseButton", Tela());
 
 		C("wait 0.4");
@@ -124,6 +126,12 @@ public class MenusTestes
 		Assert.Contains("next (materialSetaOff), previous (materialSetaOn), buyGaruda, buyGoldenbird", Tela());
 		C("tap buyGoldenbird");
 		Assert.Equal((7500, 1, "7500"), (salvo.moedas, salvo.quantidadeDoublePoints, menus.moedasGoldLoja.text));
+
+		// The music tab opens its own page, and only that.
+		C("tap musicaLoja");
+		Assert.False(Motor.Encerrado);
+		Assert.Contains("musicaLoja (matAbaMusicaOn)", Tela());
+		Assert.True(menus.abaMusica.activeSelf && !menus.abaItem.activeSelf);
 
 		C("tap upgradeLoja");
 		C("wait 0.4");
@@ -250,6 +258,7 @@ public class MenusTestes
 		C("wait 0.3");
 		Assert.False(musica.isPlaying);
 		C("tap Menu Options Music");
+		Assert.True(musica.isPlaying);
 		Assert.InRange(musica.volume, 0.01f, 0.5f);
 		C("wait 0.3");
 		Assert.True(musica.isPlaying);

@@ -24,6 +24,12 @@ public class SistemaTestes
 		C("tap Menu Options Sound");
 		sons.StartCoroutine(sons.playSound(12));
 		Assert.Contains("soco", AudioSource.tocados);
+		// With the music off, sound on does not start a track.
+		C("tap Menu Options Music");
+		C("wait 0.3");
+		sons.StartCoroutine(sons.playSound(29));
+		Assert.False(sons.audioMusica.isPlaying);
+		C("tap Menu Options Music");
 		C("tap Menu Options Back");
 		C("wait 1");
 		C("tap IniciaJogo");

@@ -291,7 +291,7 @@ public class ControladorAcoesMenus : MonoBehaviour
                     }
                     else if (this.hit.collider.name == "musicaLoja")
                     {
-                        this.StartCoroutine(this.controladorMudancaMenus.executaAcao(14));
+                        this.StartCoroutine(this.controladorMudancaMenus.executaAcao(58));
                     }
                     else if (this.hit.collider.name == "moedaLoja")
                     {

@@ -834,6 +834,12 @@ public class ControladorMudancaMenus : MonoBehaviour {
                 StartCoroutine(controladorSons.playSound(23));
                 selecionarChar(0);
             }
+            else if (acao == 58)
+            {
+                //Aba musicas da loja
+                StartCoroutine(controladorSons.playSound(22));
+                habilitaAba(aba_Musicas);
+            }
             bloqueada = false;
             saveGame();
 		}
@@ -1034,6 +1040,7 @@ public class ControladorMudancaMenus : MonoBehaviour {
         RenderTexture.active = null; 
         Destroy(rt);
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         yield return new WaitForEndOfFrame();
         string filename = Application.persistentDataPath + "/Screenshot" + counterSS + ".png";
         Debug.Log("antes de salvar " + Application.persistentDataPath);

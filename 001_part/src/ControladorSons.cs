@@ -54,6 +54,7 @@ public class ControladorSons : MonoBehaviour {
 	
 	public AudioSource droneAudio;
 	public AudioSource[] audioBuracos;
+	private bool heroTocava, heroLoopTocava;
 
     public AudioClip disparaFoguete;
     public AudioClip swordSwing;
@@ -78,6 +79,8 @@ public class ControladorSons : MonoBehaviour {
 	}
 	
 	public virtual void pausar() {
+		heroTocava = audioHero.isPlaying;
+		heroLoopTocava = audiHeroLoop.isPlaying;
 		audioMusica.Pause();
 		audioHero.Pause();
 		audiHeroLoop.Pause();
@@ -114,14 +117,12 @@ public class ControladorSons : MonoBehaviour {
 	public virtual IEnumerator voltarMusica() {
 		if(saveSystem.musicOn) {
 			audioMusica.volume = 0;
-			// The track resumes only once the volume is back to 1, so the fade-in happens while
-			// the music is still paused.
+			// The track resumes at volume 0, so the fade-in is heard.
+			audioMusica.Play();
 			while(audioMusica.volume < 1) {
 				audioMusica.volume = audioMusica.volume + (Time.deltaTime*5);
 				yield return null;
 			}
-			
-			audioMusica.Play();
 		}
 	}
 	
@@ -136,10 +137,12 @@ public class ControladorSons : MonoBehaviour {
 			audioMusica.Play();
 			
 		if(saveSystem.soundOn) {
-			// The hero sources restart from the start of their clip, since pausar paused them but
-			// Play is used here.
-			audioHero.Play();
-			audiHeroLoop.Play();
+			// Only the hero sources that were playing at pausar start again, from the start of
+			// their clip, since pausar paused them but Play is used here.
+			if(heroTocava)
+				audioHero.Play();
+			if(heroLoopTocava)
+				audiHeroLoop.Play();
 			
 			for(int i = 0; i < audioBuracos.Length; i++) {
 				audioBuracos[i].Play();
@@ -191,19 +194,21 @@ public class ControladorSons : MonoBehaviour {
 	
 	//API
 	public virtual IEnumerator playSound(int som) {
-		// Music codes 29 and 30 also play here only when sound effects are on; the music setting
-		// is not checked.
+		// Music codes 29 and 30 also play here only when sound effects are on, and then only
+		// under the music setting.
 		if(saveSystem.soundOn) {
 			//MUSICA
 			if(som == 30) {
 				audioMusica.clip = musicaTomoe;
-				audioMusica.Play();
+				if(saveSystem.musicOn)
+					audioMusica.Play();
 			} else if(som == 29) {
 				// Code 29 starts the menu track only when nothing is playing, leaving a running
 				// track alone.
 				if(!audioMusica.isPlaying) {
 					audioMusica.clip = musicaMenu;
-					audioMusica.Play();
+					if(saveSystem.musicOn)
+						audioMusica.Play();
 				}
 			//MUNDO AUDIOS
 			} else if(som == 0) {
