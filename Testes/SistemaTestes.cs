@@ -59,9 +59,9 @@ public class SistemaTestes
 		pontos.loadScoreProgress();
 		Assert.Equal((7, true, 55f), (pontos.paredesQuebradas, pontos.noDoubts, pontos.distancia));
 
-		// 7 walls, no doubts and 55 m: 350 + 1000 + 55.
+		// 7 walls, no doubts and 55 m: 350 + 1000 + 10 a metre.
 		pontos.saveScore();
-		Assert.Equal((1405, 1405), (PlayerPrefs.GetInt("pontuacaoHardSurvival"), pontos.highScoreSurvivalHero2));
+		Assert.Equal((1900, 1900), (PlayerPrefs.GetInt("pontuacaoHardSurvival"), pontos.highScoreSurvivalHero2));
 		Assert.False(PlayerPrefs.HasKey("paredesQuebradas21"));
 		parametros.isSurvival = 0;
 		parametros.dificuldade = 1;
@@ -69,6 +69,12 @@ public class SistemaTestes
 		pontos.perfect = true;
 		pontos.saveScore();
 		Assert.Equal(6600, PlayerPrefs.GetInt("pontuacaoMediumStory"));
+		// A later run without the bonuses gets none of them.
+		parametros.dificuldade = 3;
+		pontos.zerarTudo();
+		pontos.paredesQuebradas = 2;
+		pontos.saveScore();
+		Assert.Equal(100, PlayerPrefs.GetInt("pontuacaoInsaneStory"));
 	}
 
 	[Fact]

@@ -41,16 +41,14 @@ public class ControladorPontuacao : MonoBehaviour {
 	public virtual void saveScore() {
 		// Each broken wall is worth 50, so 12 walls give 600.
 		pontparedesQuebradas = paredesQuebradas * 50;
-		// The bonus fields are set only, never cleared, so a value from an earlier run stays in
-		// later totals.
-		if(noDoubts)
-			pontnoDoubts = 1000;
+		// The bonus fields are set for each run, so a bonus from an earlier run never stays in a
+		// later total.
+		pontnoDoubts = noDoubts ? 1000 : 0;
 
 		// Mode 0 is story: walls, no-doubts and perfect bonuses count, but distance does not.
 		if (parametros.isSurvival == 0)
         {
-		    if(perfect)
-			    pontperfect = 5000;
+		    pontperfect = perfect ? 5000 : 0;
 		    if(parametros.dificuldade == 0) {	
 			    int pontuacao = pontparedesQuebradas + pontnoDoubts + pontperfect;	
 			    // A new best is stored only when no score exists yet for this difficulty or the
@@ -80,13 +78,13 @@ public class ControladorPontuacao : MonoBehaviour {
 		    }	
 		} else {
             
-            // Survival adds the raw distance to the total, not this scaled value; 12 walls,
-            // no-doubts and 340.7 m give 600 + 1000 + 340 = 1940.
+            // Survival adds 10 points a metre; 12 walls, no-doubts and 340.7 m give
+            // 600 + 1000 + 3407 = 5007.
             pontdistancia = (int)(distancia*10);
             if (parametros.dificuldade == 0)
             {
-                // Casting to int drops the fraction of the summed total.
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + distancia);
+                // The metres' points have already dropped their fraction.
+                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
                 if (!PlayerPrefs.HasKey("pontuacaoEasySurvival") || (PlayerPrefs.HasKey("pontuacaoEasySurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoEasySurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoEasySurvival", pontuacao);
@@ -95,7 +93,7 @@ public class ControladorPontuacao : MonoBehaviour {
             }
             else if (parametros.dificuldade == 1)
             {
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + distancia);
+                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
                 if (!PlayerPrefs.HasKey("pontuacaoMediumSurvival") || (PlayerPrefs.HasKey("pontuacaoMediumSurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoMediumSurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoMediumSurvival", pontuacao);
@@ -104,7 +102,7 @@ public class ControladorPontuacao : MonoBehaviour {
             }
             else if (parametros.dificuldade == 2)
             {
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + distancia);
+                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
                 if (!PlayerPrefs.HasKey("pontuacaoHardSurvival") || (PlayerPrefs.HasKey("pontuacaoHardSurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoHardSurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoHardSurvival", pontuacao);
@@ -113,7 +111,7 @@ public class ControladorPontuacao : MonoBehaviour {
             }
             else if (parametros.dificuldade == 3)
             {
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + distancia);
+                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
                 if (!PlayerPrefs.HasKey("pontuacaoInsaneSurvival") || (PlayerPrefs.HasKey("pontuacaoInsaneSurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoInsaneSurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoInsaneSurvival", pontuacao);
