@@ -61,6 +61,18 @@ public class CorridaTestes
 		Assert.Equal(0, PlayerPrefs.GetInt("jogarTutorial"));
 		Assert.Contains("gui: punchLeft, punchRight, kickLeft, kickRight, pauseButton, jumpButton, rollButton, bonus,", Tela());
 		Assert.False(Disparador.stopAll);
+
+		// A tutorial left halfway from the pause menu gives its HUD back.
+		PlayerPrefs.SetInt("jogarTutorial", 1);
+		C("tap pauseButton");
+		C("tap Home");
+		C("wait 2");
+		C("tap IniciaJogo");
+		C("wait 10");
+		Assert.False(tutorial.huds.activeSelf);
+		C("tap pauseButton");
+		C("tap Home");
+		Assert.True(tutorial.huds.activeSelf);
 	}
 
 	[Fact]

@@ -59,6 +59,7 @@ public class ControladorTutorial : MonoBehaviour {
 		controladorDisparaObjetos.jogarTutorialDoubt = false;
 		controladorAcoes.desabilitaUsarItens = false;
 		controladorAcoes.desabilitaPularRolar = false;
+		huds.SetActive(true);
 		jogandoTutorial = false;
 		controladorAcoes.pararMorrer ();
 		// Stops the running tutorial steps, so this must come after the flags are reset; otherwise
