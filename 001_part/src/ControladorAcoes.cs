@@ -352,6 +352,7 @@ public class ControladorAcoes : MonoBehaviour
             {
                 animation[nome].speed = 1;
             }
+            animation["Jump2"].speed = 1.4f;
             // Invincibility lasts another 0.2 s after resuming, so a wall already overlapping the
             // hero does not kill on the first frame.
             yield return new WaitForSeconds(0.2f);
@@ -512,7 +513,7 @@ public class ControladorAcoes : MonoBehaviour
         {
             return false;
         }
-        string[] outrasAnimacoes = { "Jump", "Roll", "Garuda", "KickRightDoubt", "KickRight", "KickRight2", "KickLeft", "TigerKnee", "FlyingKick", "SupermanPunch", "DragonPunch", "Dead", "Fall" };
+        string[] outrasAnimacoes = { "Jump", "Jump2", "Roll", "Roll2", "Garuda", "KickRightDoubt", "KickRight", "KickRight2", "KickLeft", "TigerKnee", "FlyingKick", "SupermanPunch", "DragonPunch", "Dead", "Fall" };
         foreach (string nome in outrasAnimacoes)
         {
             if (animation.IsPlaying(nome))

@@ -207,7 +207,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		this.velocidade = (float) (vel + this.parametros.dificuldade * 0.12f + this.parametros.fase * 0.08f);
 		this.predio1.setVelocidade(-((float) (this.velocidade * this.predio1.multiplicadorDistancia)));
 		this.predio2.setVelocidade(-((float) (this.velocidade * this.predio2.multiplicadorDistancia)));
-		this.predio3.setVelocidade(-((float) (this.velocidade * this.predio2.multiplicadorDistancia)));
+		this.predio3.setVelocidade(-((float) (this.velocidade * this.predio3.multiplicadorDistancia)));
 		// The buildings get the base speed. Only the value kept for ground and obstacles is scaled
 		// by 2.5.
 		this.velocidade = this.velocidade * 2.5f;
@@ -294,7 +294,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		this.velocidade = (float) (1.55f + this.parametros.dificuldade * 0.22f + this.parametros.fase * 0.08f);
 		this.predio1.setVelocidade(-((float) (this.velocidade * this.predio1.multiplicadorDistancia)));
 		this.predio2.setVelocidade(-((float) (this.velocidade * this.predio2.multiplicadorDistancia)));
-		this.predio3.setVelocidade(-((float) (this.velocidade * this.predio2.multiplicadorDistancia)));
+		this.predio3.setVelocidade(-((float) (this.velocidade * this.predio3.multiplicadorDistancia)));
 		this.velocidade = this.velocidade * 2.5f;
 	}
 	
@@ -721,8 +721,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 					
 					randLaser = UnityEngine.Random.Range(0, 2);
 					this.disparaLaser(randLaser);
-					// countPos is checked before it grows by 1.5, so the drone changes height
-					// every second shot.
+					// countPos is checked before it grows by 1.5, so the drone keeps its height for
+					// a burst's first shot and changes it on each shot after.
 					if ( countPos >= 1.5f)
 					{
 						if ( UnityEngine.Random.Range( 0, 1f) > 0.5f)
@@ -824,8 +824,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 					countReload += (float) Time.deltaTime;
 					porcentagemHeat = (float) (countReload / ((float) 1));
 					drone.renderer.material.SetColor( "_RimColor", (Color) Color.Lerp( corDroneOriginal, (Color) Color.white, porcentagemHeat));
-					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( corDroneOriginal, (Color) Color.white, porcentagemHeat);
-					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( corDroneOriginal, (Color) Color.white, porcentagemHeat);
+					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( corParticulaDroneOriginal, (Color) Color.white, porcentagemHeat);
+					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( corParticulaDroneOriginal, (Color) Color.white, porcentagemHeat);
 					yield return null;
 				}
 				
@@ -846,8 +846,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 					countReload += (float) Time.deltaTime;
 					porcentagemHeat = (float) (countReload / ((float) 0.5));
 					drone.renderer.material.SetColor( "_RimColor", (Color) Color.Lerp( (Color) Color.white, corDroneOriginal, porcentagemHeat));
-					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( (Color) Color.white, corDroneOriginal, porcentagemHeat);
-					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( (Color) Color.white, corDroneOriginal, porcentagemHeat);
+					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( (Color) Color.white, corParticulaDroneOriginal, porcentagemHeat);
+					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( (Color) Color.white, corParticulaDroneOriginal, porcentagemHeat);
 					yield return null;
 				}
 				countReload = (float) 0;
