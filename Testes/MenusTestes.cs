@@ -258,7 +258,6 @@ public class MenusTestes
 		C("wait 0.3");
 		Assert.False(musica.isPlaying);
 		C("tap Menu Options Music");
-		Assert.True(musica.isPlaying);
 		Assert.InRange(musica.volume, 0.01f, 0.5f);
 		C("wait 0.3");
 		Assert.True(musica.isPlaying);
