@@ -5,7 +5,7 @@ using UnityEngine;
 [Serializable]
 public class ControlaCenario : MonoBehaviour
 {
-	private GameObject cameraa;
+	private GameObject cameraPrincipal;
 
 	private float velChao;
 
@@ -169,7 +169,7 @@ public class ControlaCenario : MonoBehaviour
 	public virtual void Awake()
 	{
 		Screen.sleepTimeout = -1;
-		cameraa = Camera.main.transform.gameObject;
+		cameraPrincipal = Camera.main.transform.gameObject;
 		saveSystem = (GameObject.Find("SaveController").GetComponent("SaveSystem") as SaveSystem);
 		parametros = (GameObject.Find("ControladorParametros").GetComponent("Parametros") as Parametros);
 		controladorMudancaMenus = (GameObject.Find("ControladorMenu").GetComponent("ControladorMudancaMenus") as ControladorMudancaMenus);
@@ -178,34 +178,33 @@ public class ControlaCenario : MonoBehaviour
 		// Tiles move toward negative x. For example, an obstacle speed of 10 and a multiplier of
 		// 0.5 give velChao = -5 units per second. The same formula is repeated in resetVelocidade,
 		// ResetToDefault and mudaParede.
-		velChao = (0 - ((ControladorDisparaObstaculos)controladorDisparaObjetos).getVelocidade()) * multiplicadorDistanciaChao;
+		velChao = (0 - controladorDisparaObjetos.getVelocidade()) * multiplicadorDistanciaChao;
 		paredes = paredesVetor[contadorParedes];
 		// Every slot starts as dummyChao, so the reset methods can set active and read positions
 		// on all four slots before any real hole has been placed.
 		chaoComBuraco = new GameObject[4] { dummyChao, dummyChao, dummyChao, dummyChao };
-		posicaoParedesDefault = new Vector3[((Array)paredesVetor).Length];
-		posInicialChaos = new Vector3[((Array)chaos).Length];
-		Transform val = GameObject.Find("PrediosFundo").transform;
-		posInicialPredios = ((Transform)val).localPosition;
+		posicaoParedesDefault = new Vector3[paredesVetor.Length];
+		posInicialChaos = new Vector3[chaos.Length];
+		posInicialPredios = GameObject.Find("PrediosFundo").transform.localPosition;
 		teto = GameObject.Find("TetoParteLivre").transform;
-		posInicialTeto = ((Transform)teto).localPosition;
-		((Component)(object)teto).gameObject.active = false;
+		posInicialTeto = teto.localPosition;
+		teto.gameObject.active = false;
 		tetoMestre = GameObject.Find("/Teto").transform;
-		posInicialTetoMestre = ((Transform)tetoMestre).position;
+		posInicialTetoMestre = tetoMestre.position;
 		// Default positions are recorded before anything moves, because both reset paths restore
 		// from these arrays.
-		for (int i = 0; i < ((Array)paredesVetor).Length; i++)
+		for (int i = 0; i < paredesVetor.Length; i++)
 		{
 			posicaoParedesDefault[i] = paredesVetor[i].gameObject.transform.position;
 		}
-		for (int j = 0; j < ((Array)chaos).Length; j++)
+		for (int j = 0; j < chaos.Length; j++)
 		{
 			posInicialChaos[j] = chaos[j].gameObject.transform.position;
 		}
 		// Reading renderer.material gives each renderer its own material instance. Those instances
 		// are kept so that switching back from grid mode restores the standard look.
 		materialChaoStandard = chaos[0].renderer.material;
-		materialTetoStandard = ((Component)(object)teto).renderer.material;
+		materialTetoStandard = teto.renderer.material;
 	}
 
 	/// <summary>
@@ -215,77 +214,65 @@ public class ControlaCenario : MonoBehaviour
 	/// </summary>
 	public virtual void trocarCenarioPersonagem()
 	{
-		int num;
+		int i;
 		if (saveSystem.heroiSelected == 0)
 		{
-			num = 0;
-			MeshRenderer[] array = ceuObjetos;
-			int num2 = ((Array)array).Length;
-			while (num < num2)
+			i = 0;
+			while (i < ceuObjetos.Length)
 			{
-				((Renderer)array[num]).material.mainTexture = (Texture)(object)ceuTomoe;
-				num++;
+				ceuObjetos[i].material.mainTexture = ceuTomoe;
+				i++;
 			}
-			num = 0;
-			MeshRenderer[] array2 = planosCor;
-			int num3 = ((Array)array2).Length;
-			while (num < num3)
+			i = 0;
+			while (i < planosCor.Length)
 			{
-				((Renderer)array2[num]).material.SetColor("_TintColor", corTomoe);
-				num++;
+				planosCor[i].material.SetColor("_TintColor", corTomoe);
+				i++;
 			}
-			((Material)matRay).SetColor("_TintColor", corRayTomoe);
-			((Material)matSquare).SetColor("_TintColor", corSquareTomoe);
-			num = 0;
-			MeshRenderer[] array3 = chaoStandard;
-			int num4 = ((Array)array3).Length;
-			while (num < num4)
+			matRay.SetColor("_TintColor", corRayTomoe);
+			matSquare.SetColor("_TintColor", corSquareTomoe);
+			i = 0;
+			while (i < chaoStandard.Length)
 			{
-				((Renderer)array3[num]).material = matChaoTomoe;
-				num++;
+				chaoStandard[i].material = matChaoTomoe;
+				i++;
 			}
-			((Renderer)fog1).material = matFog1Tomoe;
-			((Renderer)fog2).material = matFog2Tomoe;
-			((Material)matRay2).SetColor("_TintColor", corRayTomoe2);
-			((Material)matSquare2).color = corSquareTomoe2;
-			((Material)matPredio1).color = corPredio1Tomoe;
-			((Material)matPredio2).color = corPredio2Tomoe;
+			fog1.material = matFog1Tomoe;
+			fog2.material = matFog2Tomoe;
+			matRay2.SetColor("_TintColor", corRayTomoe2);
+			matSquare2.color = corSquareTomoe2;
+			matPredio1.color = corPredio1Tomoe;
+			matPredio2.color = corPredio2Tomoe;
 			planoPrediosFake.transform.localRotation = Quaternion.Euler(new Vector3(353f, 0f, 0f));
 		}
 		else if (saveSystem.heroiSelected == 1)
 		{
-			num = 0;
-			MeshRenderer[] array4 = ceuObjetos;
-			int num5 = ((Array)array4).Length;
-			while (num < num5)
+			i = 0;
+			while (i < ceuObjetos.Length)
 			{
-				((Renderer)array4[num]).material.mainTexture = (Texture)(object)ceuHayate;
-				num++;
+				ceuObjetos[i].material.mainTexture = ceuHayate;
+				i++;
 			}
-			num = 0;
-			MeshRenderer[] array5 = planosCor;
-			int num6 = ((Array)array5).Length;
-			while (num < num6)
+			i = 0;
+			while (i < planosCor.Length)
 			{
-				((Renderer)array5[num]).material.SetColor("_TintColor", corHayate);
-				num++;
+				planosCor[i].material.SetColor("_TintColor", corHayate);
+				i++;
 			}
-			((Material)matRay).SetColor("_TintColor", corRayHayate);
-			((Material)matSquare).SetColor("_TintColor", corSquareHayate);
-			num = 0;
-			MeshRenderer[] array6 = chaoStandard;
-			int num7 = ((Array)array6).Length;
-			while (num < num7)
+			matRay.SetColor("_TintColor", corRayHayate);
+			matSquare.SetColor("_TintColor", corSquareHayate);
+			i = 0;
+			while (i < chaoStandard.Length)
 			{
-				((Renderer)array6[num]).material = matChaoHayate;
-				num++;
+				chaoStandard[i].material = matChaoHayate;
+				i++;
 			}
-			((Renderer)fog1).material = matFog1Hayate;
-			((Renderer)fog2).material = matFog2Hayate;
-			((Material)matRay2).SetColor("_TintColor", corRayHayate);
-			((Material)matSquare2).color = corSquareHayate;
-			((Material)matPredio1).color = corPredio1Hayate;
-			((Material)matPredio2).color = corPredio2Hayate;
+			fog1.material = matFog1Hayate;
+			fog2.material = matFog2Hayate;
+			matRay2.SetColor("_TintColor", corRayHayate);
+			matSquare2.color = corSquareHayate;
+			matPredio1.color = corPredio1Hayate;
+			matPredio2.color = corPredio2Hayate;
 			planoPrediosFake.transform.localRotation = Quaternion.Euler(new Vector3(353f, 0f, 180f));
 		}
 	}
@@ -302,24 +289,24 @@ public class ControlaCenario : MonoBehaviour
 			barraProgresso.SetActive(true);
 			instrucao.text = controladorIdioma.instrucao0;
 			bg.SetActive(true);
-			for (int i = 0; i < ((Array)chaos).Length; i++)
+			for (int i = 0; i < chaos.Length; i++)
 			{
 				chaos[i].renderer.material = materialChaoStandard;
 			}
-			((Component)(object)teto).renderer.material = materialTetoStandard;
-			for (int j = 0; j < ((Array)paredesVetorStandard).Length; j++)
+			teto.renderer.material = materialTetoStandard;
+			for (int j = 0; j < paredesVetorStandard.Length; j++)
 			{
 				paredesVetor[j] = paredesVetorStandard[j];
 			}
 			blockFundo.renderer.material.color = Color.black;
-			((Component)(object)paredesVetorStandard[0].gameObject.transform.parent).gameObject.SetActive(true);
-			((Component)(object)paredesVetorGrid[0].gameObject.transform.parent).gameObject.SetActive(false);
+			paredesVetorStandard[0].gameObject.transform.parent.gameObject.SetActive(true);
+			paredesVetorGrid[0].gameObject.transform.parent.gameObject.SetActive(false);
 			paredesIntro.SetActive(true);
 			paredesIntroGrid.SetActive(false);
-			for (int k = 0; k < ((Array)buraco).Length; k++)
+			for (int k = 0; k < buraco.Length; k++)
 			{
-				((Component)(object)buraco[k].transform.Find("Particula1").particleSystem).renderer.material = materialChaoBuracoStandard;
-				((Component)(object)buraco[k].transform.Find("Particula2").particleSystem).renderer.material = materialChaoBuracoStandard;
+				buraco[k].transform.Find("Particula1").particleSystem.renderer.material = materialChaoBuracoStandard;
+				buraco[k].transform.Find("Particula2").particleSystem.renderer.material = materialChaoBuracoStandard;
 			}
 		}
 		else if (modo == 1)
@@ -327,24 +314,24 @@ public class ControlaCenario : MonoBehaviour
 			barraProgresso.SetActive(false);
 			instrucao.text = controladorIdioma.instrucao1;
 			bg.SetActive(false);
-			for (int l = 0; l < ((Array)chaos).Length; l++)
+			for (int l = 0; l < chaos.Length; l++)
 			{
 				chaos[l].renderer.material = materialChaoGrid;
 			}
-			((Component)(object)teto).renderer.material = materialTetoGrid;
-			for (int m = 0; m < ((Array)paredesVetorGrid).Length; m++)
+			teto.renderer.material = materialTetoGrid;
+			for (int m = 0; m < paredesVetorGrid.Length; m++)
 			{
 				paredesVetor[m] = paredesVetorGrid[m];
 			}
 			blockFundo.renderer.material.color = Color.white;
-			((Component)(object)paredesVetorStandard[0].gameObject.transform.parent).gameObject.SetActive(false);
-			((Component)(object)paredesVetorGrid[0].gameObject.transform.parent).gameObject.SetActive(true);
+			paredesVetorStandard[0].gameObject.transform.parent.gameObject.SetActive(false);
+			paredesVetorGrid[0].gameObject.transform.parent.gameObject.SetActive(true);
 			paredesIntro.SetActive(false);
 			paredesIntroGrid.SetActive(true);
-			for (int n = 0; n < ((Array)buraco).Length; n++)
+			for (int n = 0; n < buraco.Length; n++)
 			{
-				((Component)(object)buraco[n].transform.Find("Particula1").particleSystem).renderer.material = materialChaoBuracoGrid;
-				((Component)(object)buraco[n].transform.Find("Particula2").particleSystem).renderer.material = materialChaoBuracoGrid;
+				buraco[n].transform.Find("Particula1").particleSystem.renderer.material = materialChaoBuracoGrid;
+				buraco[n].transform.Find("Particula2").particleSystem.renderer.material = materialChaoBuracoGrid;
 			}
 		}
 	}
@@ -457,7 +444,7 @@ public class ControlaCenario : MonoBehaviour
 	/// that the scenery has come back. It then waits until the shop is closed, so the swap never
 	/// happens behind the shop menu. contadorParedes + 1 must stay a valid index into paredesVetor.
 	/// </summary>
-	public virtual IEnumerator mudaParede(bool habilitaChao, Color cors)
+	public virtual IEnumerator mudaParede(bool habilitaChao, Color corLuz)
 	{
 		controladorDisparaObjetos.stopAll = true;
 		velChao = (0 - controladorDisparaObjetos.getVelocidade()) * multiplicadorDistanciaChao;
@@ -515,7 +502,7 @@ public class ControlaCenario : MonoBehaviour
 					if (alpha >= 1f && saveSystem.heroiSelected == 0)
 					{
 						luzAmbiente1.active = true;
-						luzAmbiente1.light.color = cors;
+						luzAmbiente1.light.color = corLuz;
 						luzAmbiente2.active = true;
 					}
 					if (saveSystem.modoSelected == 1 || saveSystem.heroiSelected == 0)
@@ -571,31 +558,30 @@ public class ControlaCenario : MonoBehaviour
 		while (posY <= 9f)
 		{
 			posY += Time.deltaTime * 0.09f;
-			tetoMestre.localPosition = new Vector3(((Component)(object)tetoMestre).transform.localPosition.x, posY, ((Component)(object)tetoMestre).transform.localPosition.z);
+			tetoMestre.localPosition = new Vector3(tetoMestre.transform.localPosition.x, posY, tetoMestre.transform.localPosition.z);
 			yield return null;
 		}
-		tetoMestre.localPosition = new Vector3(((Component)(object)tetoMestre).transform.localPosition.x, 1000f, ((Component)(object)tetoMestre).transform.localPosition.z);
+		tetoMestre.localPosition = new Vector3(tetoMestre.transform.localPosition.x, 1000f, tetoMestre.transform.localPosition.z);
 	}
 
 	public virtual IEnumerator descePredios(float pos)
 	{
-		bool z = true;
 		Transform predios = GameObject.Find("PrediosFundo").transform;
-		float posYPredio = ((Transform)predios).localPosition.y;
+		float posYPredio = predios.localPosition.y;
 		// The sinking stops either at pos or as soon as luzAmbiente1 is inactive. Once the lights
 		// are turned off, the buildings stay where they are.
-		while (posYPredio >= pos && luzAmbiente1.active == z)
+		while (posYPredio >= pos && luzAmbiente1.active)
 		{
 			posYPredio -= Time.deltaTime * 0.1f;
-			predios.localPosition = new Vector3(((Component)(object)predios).transform.localPosition.x, posYPredio, ((Component)(object)predios).transform.localPosition.z);
+			predios.localPosition = new Vector3(predios.transform.localPosition.x, posYPredio, predios.transform.localPosition.z);
 			yield return null;
 		}
 	}
 
 	public virtual void resetVelocidade()
 	{
-		velChao = (0 - ((ControladorDisparaObstaculos)controladorDisparaObjetos).getVelocidade()) * multiplicadorDistanciaChao;
-		((MoveObjectConstant)paredes).setVelocidadeFull(velChao);
+		velChao = (0 - controladorDisparaObjetos.getVelocidade()) * multiplicadorDistanciaChao;
+		paredes.setVelocidadeFull(velChao);
 	}
 
 	/// <summary>
@@ -608,19 +594,19 @@ public class ControlaCenario : MonoBehaviour
 		chaoComBuraco[1].active = true;
 		chaoComBuraco[2].active = true;
 		chaoComBuraco[3].active = true;
-		if ((UnityEngine.Object)chaoComBuraco[0].renderer != (UnityEngine.Object)null)
+		if (chaoComBuraco[0].renderer != null)
 		{
 			chaoComBuraco[0].renderer.enabled = true;
 		}
-		if ((UnityEngine.Object)chaoComBuraco[1].renderer != (UnityEngine.Object)null)
+		if (chaoComBuraco[1].renderer != null)
 		{
 			chaoComBuraco[1].renderer.enabled = true;
 		}
-		if ((UnityEngine.Object)chaoComBuraco[2].renderer != (UnityEngine.Object)null)
+		if (chaoComBuraco[2].renderer != null)
 		{
 			chaoComBuraco[2].renderer.enabled = true;
 		}
-		if ((UnityEngine.Object)chaoComBuraco[3].renderer != (UnityEngine.Object)null)
+		if (chaoComBuraco[3].renderer != null)
 		{
 			chaoComBuraco[3].renderer.enabled = true;
 		}
@@ -646,8 +632,8 @@ public class ControlaCenario : MonoBehaviour
 	/// </summary>
 	public virtual void ResetToDefault()
 	{
-		velChao = (0 - ((ControladorDisparaObstaculos)controladorDisparaObjetos).getVelocidade()) * multiplicadorDistanciaChao;
-		((MoveObjectConstant)paredes).setVelocidadeFull(velChao);
+		velChao = (0 - controladorDisparaObjetos.getVelocidade()) * multiplicadorDistanciaChao;
+		paredes.setVelocidadeFull(velChao);
 		contadorParedes = 0;
 		paredes = paredesVetor[contadorParedes];
 		indiceChaoComBuracoAtual = 0;
@@ -663,17 +649,17 @@ public class ControlaCenario : MonoBehaviour
 		buraco[1].transform.parent = null;
 		buraco[2].transform.parent = null;
 		buraco[3].transform.parent = null;
-		for (int i = 0; i < ((Array)paredesVetor).Length; i++)
+		for (int i = 0; i < paredesVetor.Length; i++)
 		{
 			paredesVetor[i].gameObject.transform.position = posicaoParedesDefault[i];
 			paredesVetor[i].gameObject.SetActive(false);
-			((MoveObjectConstant)paredesVetor[i]).trocarParede = false;
-			((MoveObjectConstant)paredesVetor[i]).setMudarCenario(false);
-			((MoveObjectConstant)paredesVetor[i]).setVoltouCenario(false);
+			paredesVetor[i].trocarParede = false;
+			paredesVetor[i].setMudarCenario(false);
+			paredesVetor[i].setVoltouCenario(false);
 		}
-		((Component)(object)paredes).gameObject.SetActive(true);
+		paredes.gameObject.SetActive(true);
 		disparaChao = false;
-		for (int j = 0; j < ((Array)chaos).Length; j++)
+		for (int j = 0; j < chaos.Length; j++)
 		{
 			chaos[j].gameObject.transform.position = posInicialChaos[j];
 		}
@@ -684,16 +670,15 @@ public class ControlaCenario : MonoBehaviour
 		luzAmbiente1.active = false;
 		luzAmbiente2.active = false;
 		RenderSettings.ambientLight = new Color(0.227451f, 0.227451f, 0.227451f, 1f);
-		Transform val = GameObject.Find("PrediosFundo").transform;
-		val.localPosition = posInicialPredios;
+		GameObject.Find("PrediosFundo").transform.localPosition = posInicialPredios;
 		// The roof's mover is stopped before its position is restored, so it does not drift off
 		// again on the next frame.
-		MoveObjectConstant moveObjectConstant = ((Component)(object)teto).gameObject.GetComponent("MoveObjectConstant") as MoveObjectConstant;
+		MoveObjectConstant moveObjectConstant = teto.gameObject.GetComponent("MoveObjectConstant") as MoveObjectConstant;
 		moveObjectConstant.setVelocidadeFull(0f);
 		teto.localPosition = posInicialTeto;
-		((Component)(object)teto).gameObject.active = false;
-		((Component)(object)tetoMestre).gameObject.SetActive(true);
-		((Component)(object)teto).gameObject.SetActive(false);
+		teto.gameObject.active = false;
+		tetoMestre.gameObject.SetActive(true);
+		teto.gameObject.SetActive(false);
 		tetoMestre.position = posInicialTetoMestre;
 		pararMudaParede();
 	}
@@ -706,7 +691,7 @@ public class ControlaCenario : MonoBehaviour
 	public virtual void ResetToLastCheckpoint(int contador)
 	{
 		velChao = 0f;
-		((MoveObjectConstant)paredes).setVelocidadeFull(velChao);
+		paredes.setVelocidadeFull(velChao);
 		contadorParedes = contador;
 		paredes = paredesVetor[contadorParedes];
 		indiceChaoComBuracoAtual = 0;
@@ -722,15 +707,15 @@ public class ControlaCenario : MonoBehaviour
 		buraco[1].transform.parent = null;
 		buraco[2].transform.parent = null;
 		buraco[3].transform.parent = null;
-		for (int i = 0; i < ((Array)paredesVetor).Length; i++)
+		for (int i = 0; i < paredesVetor.Length; i++)
 		{
-			((Component)(object)paredesVetor[i]).gameObject.SetActive(false);
-			((MoveObjectConstant)paredesVetor[i]).trocarParede = false;
-			((MoveObjectConstant)paredesVetor[i]).setMudarCenario(false);
-			((MoveObjectConstant)paredesVetor[i]).setVoltouCenario(false);
+			paredesVetor[i].gameObject.SetActive(false);
+			paredesVetor[i].trocarParede = false;
+			paredesVetor[i].setMudarCenario(false);
+			paredesVetor[i].setVoltouCenario(false);
 		}
-		((Component)(object)paredes).gameObject.SetActive(true);
-		((Component)(object)paredes).gameObject.transform.position = new Vector3(((MoveObjectConstant)paredes).getPosIni(), ((Component)(object)paredes).gameObject.transform.position.y, ((Component)(object)paredes).gameObject.transform.position.z);
+		paredes.gameObject.SetActive(true);
+		paredes.gameObject.transform.position = new Vector3(paredes.getPosIni(), paredes.gameObject.transform.position.y, paredes.gameObject.transform.position.z);
 		pararMudaParede();
 	}
 
@@ -746,10 +731,10 @@ public class ControlaCenario : MonoBehaviour
 	public virtual void setVelocidadeChao(float velocidade)
 	{
 		velChao = (0f - velocidade) * multiplicadorDistanciaChao;
-		((MoveObjectConstant)paredes).setVelocidadeFull(velChao);
+		paredes.setVelocidadeFull(velChao);
 		if (contadorParedes - 1 >= 0)
 		{
-			((MoveObjectConstant)paredesVetor[contadorParedes - 1]).setVelocidadeFull(velChao);
+			paredesVetor[contadorParedes - 1].setVelocidadeFull(velChao);
 		}
 	}
 }
