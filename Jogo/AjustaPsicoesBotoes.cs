@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -13,9 +12,8 @@ public class AjustaPsicoesBotoes : MonoBehaviour
     {
         // FindObjectsOfType only returns active objects, so a button that is inactive when Awake
         // runs keeps its authored inset and is never rescaled.
-        GUITexture[] guiTextures = (GUITexture[]) UnityEngine.Object.FindObjectsOfType(typeof (GUITexture));
+        GUITexture[] textures = (GUITexture[]) UnityEngine.Object.FindObjectsOfType(typeof (GUITexture));
         int i = 0;
-        GUITexture[] textures = guiTextures;
 
         // Each texture is matched by name once, and the first matching branch wins. A name holding
         // both "kick" and "Item" gets the kick sizing.
@@ -62,11 +60,11 @@ public class AjustaPsicoesBotoes : MonoBehaviour
                     textOffset = -48.54638f * Screen.height / 600;
                     // This assumes the item object carries its own GUIText. Reading pixelOffset on
                     // a missing one throws, and the remaining textures are then left unscaled.
-                    Vector2 pixelOffset = ((Component) textures[i]).gameObject.guiText.pixelOffset;
+                    Vector2 pixelOffset = textures[i].gameObject.guiText.pixelOffset;
                     // Vector2 is a struct, so the copy is changed and written back. Setting
                     // pixelOffset.y directly would not reach the GUIText.
                     pixelOffset.y = textOffset;
-                    ((Component) textures[i]).gameObject.guiText.pixelOffset = pixelOffset;
+                    textures[i].gameObject.guiText.pixelOffset = pixelOffset;
                 }
                 else if (textures[i].name.Equals("backBoost"))
                 {
@@ -81,14 +79,14 @@ public class AjustaPsicoesBotoes : MonoBehaviour
                     float boostTextOffset = -48.188f * Screen.width / 1073f;
                     // The label sits on the parent object, so this needs backBoost to be parented
                     // under an object with a GUIText.
-                    Vector2 pixelOffset = ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset;
+                    Vector2 pixelOffset = textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset;
                     pixelOffset.x = boostTextOffset;
-                    ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset = pixelOffset;
+                    textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset = pixelOffset;
                     boostTextOffset = -4.5f * Screen.height / 671f;
-                    pixelOffset = ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset;
+                    pixelOffset = textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset;
                     pixelOffset.y = boostTextOffset;
-                    ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset = pixelOffset;
-                    ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.fontSize = (int) (33 * Screen.width / 1073f);
+                    textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset = pixelOffset;
+                    textures[i].gameObject.transform.parent.gameObject.guiText.fontSize = (int) (33 * Screen.width / 1073f);
                 }
                 else if (textures[i].name.Equals("boost"))
                 {
@@ -119,14 +117,14 @@ public class AjustaPsicoesBotoes : MonoBehaviour
                     height = 160.2f * Screen.height / 671f;
                     textures[i].pixelInset = new Rect(offset, offsetY, size, height);
                     textOffset = -48.188f * Screen.width / 1073f;
-                    Vector2 pixelOffset = ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset;
+                    Vector2 pixelOffset = textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset;
                     pixelOffset.x = textOffset;
-                    ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset = pixelOffset;
+                    textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset = pixelOffset;
                     textOffset = -4.5f * Screen.height / 671f;
-                    pixelOffset = ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset;
+                    pixelOffset = textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset;
                     pixelOffset.y = textOffset;
-                    ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.pixelOffset = pixelOffset;
-                    ((Component) ((Component) textures[i]).gameObject.transform.parent).gameObject.guiText.fontSize = (int) (33 * Screen.width / 1073f);
+                    textures[i].gameObject.transform.parent.gameObject.guiText.pixelOffset = pixelOffset;
+                    textures[i].gameObject.transform.parent.gameObject.guiText.fontSize = (int) (33 * Screen.width / 1073f);
                 }
                 else if (textures[i].name.Equals("bonus"))
                 {
