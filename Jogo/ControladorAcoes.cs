@@ -641,7 +641,7 @@ public class ControladorAcoes : MonoBehaviour
         if (cor == Color.yellow)
         {
             Paredes parede = objeto.gameObject.GetComponent("Paredes") as Paredes;
-            if (parede.getTipo() == 3)
+            if (parede.getTipo() == (int)TiposParedes.extraCoinRight)
             {
                 cor = Color.red;
             }
@@ -1091,10 +1091,10 @@ public class ControladorAcoes : MonoBehaviour
             tipoParedeAtual = (objeto.gameObject.GetComponent("Paredes") as Paredes).getTipo();
             // Hand or leg is read back from the collider centre set by ativarGolpe or headPunch.
             bool golpeMao = colliderAcao.center == posColliderHand;
-            if (isLeftSide && (tipoParedeAtual == 2 || tipoParedeAtual == 6))
+            if (isLeftSide && (tipoParedeAtual == (int)TiposParedes.normalLeft || tipoParedeAtual == (int)TiposParedes.checkpoint))
             {
                 StartCoroutine_Auto(shakeCamera());
-                if (tipoParedeAtual == 2)
+                if (tipoParedeAtual == (int)TiposParedes.normalLeft)
                 {
                     adicionarMoedasNormais(Color.blue);
                     destruirObjeto(objeto, Color.blue);
@@ -1105,10 +1105,10 @@ public class ControladorAcoes : MonoBehaviour
                 }
                 destruiuParedeTutorial = true;
             }
-            else if (!isLeftSide && (tipoParedeAtual == 1 || tipoParedeAtual == 6))
+            else if (!isLeftSide && (tipoParedeAtual == (int)TiposParedes.normalRight || tipoParedeAtual == (int)TiposParedes.checkpoint))
             {
                 StartCoroutine_Auto(shakeCamera());
-                if (tipoParedeAtual == 1)
+                if (tipoParedeAtual == (int)TiposParedes.normalRight)
                 {
                     adicionarMoedasNormais(Color.red);
                     destruirObjeto(objeto, Color.red);
@@ -1119,10 +1119,10 @@ public class ControladorAcoes : MonoBehaviour
                 }
                 destruiuParedeTutorial = true;
             }
-            else if (isLeftSide && (tipoParedeAtual == 4 || tipoParedeAtual == 6))
+            else if (isLeftSide && (tipoParedeAtual == (int)TiposParedes.extraCoinLeft || tipoParedeAtual == (int)TiposParedes.checkpoint))
             {
                 StartCoroutine_Auto(shakeCamera());
-                if (tipoParedeAtual == 4)
+                if (tipoParedeAtual == (int)TiposParedes.extraCoinLeft)
                 {
                     // On special walls the hit limb picks the colour credited to the bonus: hand
                     // means blue on the left and red on the right, and the leg swaps them.
@@ -1135,10 +1135,10 @@ public class ControladorAcoes : MonoBehaviour
                 }
                 destruiuParedeTutorial = true;
             }
-            else if (!isLeftSide && (tipoParedeAtual == 3 || tipoParedeAtual == 6))
+            else if (!isLeftSide && (tipoParedeAtual == (int)TiposParedes.extraCoinRight || tipoParedeAtual == (int)TiposParedes.checkpoint))
             {
                 StartCoroutine_Auto(shakeCamera());
-                if (tipoParedeAtual == 3)
+                if (tipoParedeAtual == (int)TiposParedes.extraCoinRight)
                 {
                     adicionarMoedasExtras(golpeMao ? Color.red : Color.blue);
                     destruirObjeto(objeto, Color.yellow);
@@ -1149,7 +1149,7 @@ public class ControladorAcoes : MonoBehaviour
                 }
                 destruiuParedeTutorial = true;
             }
-            else if (tipoParedeAtual == 5)
+            else if (tipoParedeAtual == (int)TiposParedes.doubts)
             {
                 adicionarMoedasExtras(Color.black);
                 StartCoroutine_Auto(shakeCamera());
