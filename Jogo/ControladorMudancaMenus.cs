@@ -333,7 +333,7 @@ public class ControladorMudancaMenus : MonoBehaviour {
 	}
 
 	public virtual IEnumerator teaser() {
-		GameObject heroMesh = GameObject.FindWithTag("heroMesh") as GameObject;
+		GameObject heroMesh = GameObject.FindWithTag("heroMesh");
 		Color rimColorOriginal = heroMesh.renderer.material.GetColor("_RimColor");
 		heroMesh.renderer.material.SetColor("_RimColor", Color.white);
 		luzHero.active = true;
@@ -1053,7 +1053,7 @@ public class ControladorMudancaMenus : MonoBehaviour {
 	public virtual IEnumerator abrePlacas() {
 		//trocar musica
 		StartCoroutine(controladorSons.tocaMusica(30));
-		GameObject heroMesh = GameObject.FindWithTag("heroMesh") as GameObject;
+		GameObject heroMesh = GameObject.FindWithTag("heroMesh");
 		Color rimColorOriginal = heroMesh.renderer.material.GetColor("_RimColor");
 		heroMesh.renderer.material.SetColor("_RimColor", Color.white);
 
