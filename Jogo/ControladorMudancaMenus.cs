@@ -323,10 +323,10 @@ public class ControladorMudancaMenus : MonoBehaviour {
 		}
 	}
 
-	public virtual IEnumerator camR(Vector3 pos, float coef) {
+	public virtual IEnumerator camR(Vector3 rot, float coef) {
 		float cont = 0;
-		while(camMain.transform.eulerAngles != pos) {
-			camMain.transform.rotation = Quaternion.Slerp(camMain.transform.rotation, Quaternion.Euler(pos), cont);
+		while(camMain.transform.eulerAngles != rot) {
+			camMain.transform.rotation = Quaternion.Slerp(camMain.transform.rotation, Quaternion.Euler(rot), cont);
 			cont += Time.deltaTime * coef;
 			yield return null;
 		}
@@ -374,9 +374,9 @@ public class ControladorMudancaMenus : MonoBehaviour {
 	}
 
 	public virtual void calculaOffsetSidemenu() {
-		float screenRatio = Screen.width * 1f;
-		float ratio = screenRatio / Screen.height;
-		Vector3 vec = camMain.camera.ScreenToWorldPoint(new Vector3(screenRatio, Screen.height / 2f, 3.68f));
+		float screenWidth = Screen.width * 1f;
+		float ratio = screenWidth / Screen.height;
+		Vector3 vec = camMain.camera.ScreenToWorldPoint(new Vector3(screenWidth, Screen.height / 2f, 3.68f));
 		offsetSidemenu = vec;
 		
 		Vector3 vec2 = new Vector3(vec.x, vec.y, sidemenu.transform.position.z);
@@ -1569,18 +1569,18 @@ public class ControladorMudancaMenus : MonoBehaviour {
 	}
 	
 	IEnumerator escalarPagina(GameObject pagina, bool surgir) {
-		float posX = 0;
+		float count = 0;
 		if(surgir) {
 			while(pagina.transform.localScale != new Vector3(0.2347178f, 1.062817f, 1.062817f)) {
-				pagina.transform.localScale = Vector3.Lerp(Vector3.zero, new Vector3(0.2347178f, 1.062817f, 1.062817f), posX);
-				posX += Time.deltaTime * 3;
+				pagina.transform.localScale = Vector3.Lerp(Vector3.zero, new Vector3(0.2347178f, 1.062817f, 1.062817f), count);
+				count += Time.deltaTime * 3;
 				yield return null;
 			}
 		}
 		else {
 			while(pagina.transform.localScale != Vector3.zero) {
-				pagina.transform.localScale = Vector3.Lerp(new Vector3(0.2347178f, 1.062817f, 1.062817f), Vector3.zero, posX);
-				posX += Time.deltaTime * 3;
+				pagina.transform.localScale = Vector3.Lerp(new Vector3(0.2347178f, 1.062817f, 1.062817f), Vector3.zero, count);
+				count += Time.deltaTime * 3;
 				yield return null;
 			}
 		}
