@@ -1,5 +1,5 @@
 /// <summary>
-/// Wall types. ControladorAcoes compares them by number: left strikes break 2 and 4, right strikes
+/// Wall types, as Paredes.getTipo gives them: left strikes break 2 and 4, right strikes
 /// 1 and 3, 5 is the doubt wall and 6 the checkpoint, which any strike breaks.
 /// </summary>
 public enum TiposParedes
