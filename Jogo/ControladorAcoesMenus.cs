@@ -106,7 +106,7 @@ public class ControladorAcoesMenus : MonoBehaviour
                 // itself fires only on release.
                 if (anObject.phase == TouchPhase.Began || anObject.phase == TouchPhase.Moved)
                 {
-                    this.ray = (object)this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay((Vector3)anObject.position);
+                    this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(anObject.position);
                     this.acertou = Physics.Raycast((Ray)this.ray, out this.hit, 100f);
 
                     // A collider not in this list clears clickDown, so releasing over a listed
@@ -124,7 +124,7 @@ public class ControladorAcoesMenus : MonoBehaviour
                 {
                     // The release raycasts again, and the action follows the collider under the
                     // finger at release. That can differ from the one first pressed.
-                    this.ray = (object)this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay((Vector3)anObject.position);
+                    this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(anObject.position);
                     this.acertou = Physics.Raycast((Ray)this.ray, out this.hit, 100f);
 
                     // Releasing over empty space cancels the pending tap.
@@ -434,7 +434,7 @@ public class ControladorAcoesMenus : MonoBehaviour
 
             // The pause GUITexture is hit-tested directly instead of by raycast. It only fires on
             // release, while enabled and active, and after the cooldown has passed 0.7.
-            if (anObject.phase != TouchPhase.Stationary && this.pauseButton.gameObject.active && this.pauseButton.HitTest((Vector3)anObject.position) && this.pauseButton.enabled && this.countAction > 0.7f && anObject.phase == TouchPhase.Ended)
+            if (anObject.phase != TouchPhase.Stationary && this.pauseButton.gameObject.active && this.pauseButton.HitTest(anObject.position) && this.pauseButton.enabled && this.countAction > 0.7f && anObject.phase == TouchPhase.Ended)
             {
                 this.countAction = 0f;
                 this.pauseGame();
