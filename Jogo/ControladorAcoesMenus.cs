@@ -58,7 +58,7 @@ public class ControladorAcoesMenus : MonoBehaviour
 
     public virtual void Update()
     {
-        Touch anObject = default(Touch);
+        Touch toque = default(Touch);
 
         // This cooldown grows by 0.05 per frame, not per second, and it keeps growing while
         // timeScale is 0. It stops near 0.85, just above the 0.7 the pause button needs.
@@ -100,13 +100,13 @@ public class ControladorAcoesMenus : MonoBehaviour
         {
             if (!this.acertou)
             {
-                anObject = Input.GetTouch(0);
+                toque = Input.GetTouch(0);
 
                 // Press and drag record whether the finger is over a known button. The action
                 // itself fires only on release.
-                if (anObject.phase == TouchPhase.Began || anObject.phase == TouchPhase.Moved)
+                if (toque.phase == TouchPhase.Began || toque.phase == TouchPhase.Moved)
                 {
-                    this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(anObject.position);
+                    this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(toque.position);
                     this.acertou = Physics.Raycast((Ray)this.ray, out this.hit, 100f);
 
                     // A collider not in this list clears clickDown, so releasing over a listed
@@ -120,11 +120,11 @@ public class ControladorAcoesMenus : MonoBehaviour
                         this.clickDown = false;
                     }
                 }
-                else if (anObject.phase == TouchPhase.Ended || anObject.phase == TouchPhase.Canceled)
+                else if (toque.phase == TouchPhase.Ended || toque.phase == TouchPhase.Canceled)
                 {
                     // The release raycasts again, and the action follows the collider under the
                     // finger at release. That can differ from the one first pressed.
-                    this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(anObject.position);
+                    this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(toque.position);
                     this.acertou = Physics.Raycast((Ray)this.ray, out this.hit, 100f);
 
                     // Releasing over empty space cancels the pending tap.
@@ -141,7 +141,7 @@ public class ControladorAcoesMenus : MonoBehaviour
                 // about 14 frames.
                 this.countAction = 0f;
 
-                if (this.acertouPC || (!RuntimeServices.EqualityOperator(anObject, null) && anObject.phase == TouchPhase.Ended))
+                if (this.acertouPC || (!RuntimeServices.EqualityOperator(toque, null) && toque.phase == TouchPhase.Ended))
                 {
                     if (this.hit.collider.name == "IniciaJogo")
                     {
@@ -434,7 +434,7 @@ public class ControladorAcoesMenus : MonoBehaviour
 
             // The pause GUITexture is hit-tested directly instead of by raycast. It only fires on
             // release, while enabled and active, and after the cooldown has passed 0.7.
-            if (anObject.phase != TouchPhase.Stationary && this.pauseButton.gameObject.active && this.pauseButton.HitTest(anObject.position) && this.pauseButton.enabled && this.countAction > 0.7f && anObject.phase == TouchPhase.Ended)
+            if (toque.phase != TouchPhase.Stationary && this.pauseButton.gameObject.active && this.pauseButton.HitTest(toque.position) && this.pauseButton.enabled && this.countAction > 0.7f && toque.phase == TouchPhase.Ended)
             {
                 this.countAction = 0f;
                 this.pauseGame();
