@@ -84,7 +84,7 @@ public class ControladorPontuacao : MonoBehaviour {
             if (parametros.dificuldade == 0)
             {
                 // The metres' points have already dropped their fraction.
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
+                int pontuacao = pontparedesQuebradas + pontnoDoubts + pontdistancia;
                 if (!PlayerPrefs.HasKey("pontuacaoEasySurvival") || (PlayerPrefs.HasKey("pontuacaoEasySurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoEasySurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoEasySurvival", pontuacao);
@@ -93,7 +93,7 @@ public class ControladorPontuacao : MonoBehaviour {
             }
             else if (parametros.dificuldade == 1)
             {
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
+                int pontuacao = pontparedesQuebradas + pontnoDoubts + pontdistancia;
                 if (!PlayerPrefs.HasKey("pontuacaoMediumSurvival") || (PlayerPrefs.HasKey("pontuacaoMediumSurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoMediumSurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoMediumSurvival", pontuacao);
@@ -102,7 +102,7 @@ public class ControladorPontuacao : MonoBehaviour {
             }
             else if (parametros.dificuldade == 2)
             {
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
+                int pontuacao = pontparedesQuebradas + pontnoDoubts + pontdistancia;
                 if (!PlayerPrefs.HasKey("pontuacaoHardSurvival") || (PlayerPrefs.HasKey("pontuacaoHardSurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoHardSurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoHardSurvival", pontuacao);
@@ -111,7 +111,7 @@ public class ControladorPontuacao : MonoBehaviour {
             }
             else if (parametros.dificuldade == 3)
             {
-                int pontuacao = (int)(pontparedesQuebradas + pontnoDoubts + pontdistancia);
+                int pontuacao = pontparedesQuebradas + pontnoDoubts + pontdistancia;
                 if (!PlayerPrefs.HasKey("pontuacaoInsaneSurvival") || (PlayerPrefs.HasKey("pontuacaoInsaneSurvival") && pontuacao > PlayerPrefs.GetInt("pontuacaoInsaneSurvival")))
                 {
                     PlayerPrefs.SetInt("pontuacaoInsaneSurvival", pontuacao);
