@@ -4,7 +4,7 @@ using UnityEngine;
 public class FollowHeroAxis : MonoBehaviour {
 
     GameObject hero;
-    GameObject heroTransform;
+    GameObject heroBone;
 	
     // Use this for initialization
     public void Start () {
@@ -12,7 +12,7 @@ public class FollowHeroAxis : MonoBehaviour {
         hero = GameObject.FindGameObjectWithTag("HeroController");
         // The y is taken from this bone rather than from the tagged hero root. It is read in
         // LateUpdate, after animation has posed the bone.
-        heroTransform = GameObject.Find("Armature/hips_main/Bone");
+        heroBone = GameObject.Find("Armature/hips_main/Bone");
     }
 	
     /**
@@ -22,6 +22,6 @@ public class FollowHeroAxis : MonoBehaviour {
     {
         // Only y follows the hero bone, with a fixed offset of 3.5470147. x and z stay where they
         // are.
-        transform.position = new Vector3(transform.position.x, heroTransform.transform.position.y + 3.5470147f, transform.position.z);
+        transform.position = new Vector3(transform.position.x, heroBone.transform.position.y + 3.5470147f, transform.position.z);
     }
 }
