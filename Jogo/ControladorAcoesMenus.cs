@@ -6,7 +6,7 @@ using UnityEngine;
 public class ControladorAcoesMenus : MonoBehaviour
 {
     private bool clickDown;
-    private object ray;
+    private Ray ray;
     private bool acertouPC;
     private bool acertou;
     private ControladorMudancaMenus controladorMudancaMenus;
@@ -107,7 +107,7 @@ public class ControladorAcoesMenus : MonoBehaviour
                 if (toque.phase == TouchPhase.Began || toque.phase == TouchPhase.Moved)
                 {
                     this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(toque.position);
-                    this.acertou = Physics.Raycast((Ray)this.ray, out this.hit, 100f);
+                    this.acertou = Physics.Raycast(this.ray, out this.hit, 100f);
 
                     // A collider not in this list clears clickDown, so releasing over a listed
                     // button does nothing unless the press or drag was also over one.
@@ -125,7 +125,7 @@ public class ControladorAcoesMenus : MonoBehaviour
                     // The release raycasts again, and the action follows the collider under the
                     // finger at release. That can differ from the one first pressed.
                     this.ray = this.controladorMudancaMenus.getCameraAtiva().ScreenPointToRay(toque.position);
-                    this.acertou = Physics.Raycast((Ray)this.ray, out this.hit, 100f);
+                    this.acertou = Physics.Raycast(this.ray, out this.hit, 100f);
 
                     // Releasing over empty space cancels the pending tap.
                     if (!this.acertou)
