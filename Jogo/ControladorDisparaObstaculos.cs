@@ -311,18 +311,18 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	
 	public virtual bool usouGarudaMasTempoContinua()
 	{
-		bool bool_conditional = !this.stopAll;
-		if ( !bool_conditional)
+		bool tempoContinua = !this.stopAll;
+		if ( !tempoContinua)
 		{
-			bool_conditional = this.stopAll;
-			if ( bool_conditional)
+			tempoContinua = this.stopAll;
+			if ( tempoContinua)
 			{
-				bool_conditional = this.counterGaruda < 0;
+				tempoContinua = this.counterGaruda < 0;
 			}
 			
 		}
 		
-		return bool_conditional;
+		return tempoContinua;
 	}
 	
 	public virtual float getCounterGaruda()
@@ -977,22 +977,22 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		}
 	}
 	
-	private void  disparaLaser( int num)
+	private void  disparaLaser( int tipoLaser)
 	{
-		float adfsdaf = 0;
+		float reducaoVelocidade = 0;
 		if( this.parametros.dificuldade == 0)
-			adfsdaf = 0.9f;
+			reducaoVelocidade = 0.9f;
 		else if(this.parametros.dificuldade == 1)
-			adfsdaf = 0.5f;
-		if (num == 0)
+			reducaoVelocidade = 0.5f;
+		if (tipoLaser == 0)
 		{
 			this.laser1.transform.localPosition = new Vector3( 0, 0.3208418f, 0.279211f);
-			this.laser1.rigidbody.velocity = new Vector3( -5.8f + adfsdaf, (float) 0, (float) 0);
+			this.laser1.rigidbody.velocity = new Vector3( -5.8f + reducaoVelocidade, (float) 0, (float) 0);
 		}
-		else if ( num == 1)
+		else if ( tipoLaser == 1)
 		{
 			this.laser1.transform.localPosition = new Vector3( 0, 0.3208418f, 0.279211f);
-			this.laser1.rigidbody.velocity = new Vector3( -6.3f+ adfsdaf, (float) 0, (float) 0);
+			this.laser1.rigidbody.velocity = new Vector3( -6.3f+ reducaoVelocidade, (float) 0, (float) 0);
 		}
 		this.StartCoroutine_Auto(this.controladorSons.playSound(32));
 	}
