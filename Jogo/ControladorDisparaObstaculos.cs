@@ -99,9 +99,9 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		this.posObstaculoBaixoMovel = new Vector3( 7.617714f, -1.526179f, -5.403657f);
 		this.posObstaculoCimaGrupo = new Vector3( 0, 7.689381f, -5.585449f);
 		this.posObstaculoBaixoGrupo = new Vector3( 12, -4, -5.585449f);
-		this.corDroneOriginal = (Color) this.drone.renderer.material.GetColor( "_RimColor");
+		this.corDroneOriginal = this.drone.renderer.material.GetColor( "_RimColor");
 		this.controladorSons = (ControladorSons) GameObject.Find( "ControladorSons").GetComponent( "ControladorSons");
-		this.corParticulaDroneOriginal = (Color) this.particulasFogoDrone[((int) 0)].startColor;
+		this.corParticulaDroneOriginal = this.particulasFogoDrone[0].startColor;
 		// Wall tutorials are on when the key is missing or set to 1.
 		if ( !PlayerPrefs.HasKey( "jogarTutorial") || PlayerPrefs.GetInt( "jogarTutorial") == 1)
 		{
@@ -154,16 +154,16 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		this.counterCluster = -8f;
 		this.counterDesativaCluster = 0;
 		this.counterGaruda = 0;
-		this.velocidade = (float) 0;
+		this.velocidade = 0;
 		this.droneOn = false;
 		this.countDrone = 30f;
 		this.pararDrone();
 		this.stopDrone = false;
 		this.drone.renderer.material.SetColor( "_RimColor", corDroneOriginal);
-		this.particulasFogoDrone[((int) 0)].startColor = corParticulaDroneOriginal;
-		this.particulasFogoDrone[((int) 1)].startColor = corParticulaDroneOriginal;
-		this.drone.transform.position = new Vector3( 4.7f, (float) 10, -5.4f);
-		this.drone.transform.rotation = Quaternion.Euler( new Vector3( 270, 90, (float) 0));
+		this.particulasFogoDrone[0].startColor = corParticulaDroneOriginal;
+		this.particulasFogoDrone[1].startColor = corParticulaDroneOriginal;
+		this.drone.transform.position = new Vector3( 4.7f, 10, -5.4f);
+		this.drone.transform.rotation = Quaternion.Euler( new Vector3( 270, 90, 0));
 		this.droneOn = false;
 		this.completouTutDrone0 = false;
 		this.completouTutDrone1 = false;
@@ -179,11 +179,11 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	{
 		if ( !posBaixo)
 		{
-			this.poolObstaculos.instanciaObstaculos(this.posObstaculoCima, cor, this.velocidade, (float) 0);
+			this.poolObstaculos.instanciaObstaculos(this.posObstaculoCima, cor, this.velocidade, 0);
 		}
 		else
 		{
-			this.poolObstaculos.instanciaObstaculos(this.posObstaculoBaixo, cor, this.velocidade, (float) 0);
+			this.poolObstaculos.instanciaObstaculos(this.posObstaculoBaixo, cor, this.velocidade, 0);
 		}
 	}
 	
@@ -204,10 +204,10 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	/// </summary>
 	public virtual void  atualizaVelocidadeBoost( float vel)
 	{
-		this.velocidade = (float) (vel + this.parametros.dificuldade * 0.12f + this.parametros.fase * 0.08f);
-		this.predio1.setVelocidade(-((float) (this.velocidade * this.predio1.multiplicadorDistancia)));
-		this.predio2.setVelocidade(-((float) (this.velocidade * this.predio2.multiplicadorDistancia)));
-		this.predio3.setVelocidade(-((float) (this.velocidade * this.predio3.multiplicadorDistancia)));
+		this.velocidade = vel + this.parametros.dificuldade * 0.12f + this.parametros.fase * 0.08f;
+		this.predio1.setVelocidade(-(this.velocidade * this.predio1.multiplicadorDistancia));
+		this.predio2.setVelocidade(-(this.velocidade * this.predio2.multiplicadorDistancia));
+		this.predio3.setVelocidade(-(this.velocidade * this.predio3.multiplicadorDistancia));
 		// The buildings get the base speed. Only the value kept for ground and obstacles is scaled
 		// by 2.5.
 		this.velocidade = this.velocidade * 2.5f;
@@ -250,12 +250,12 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		this.controladorAcoes.atualizaVelocidade(this.velocidade);
 		// For dificuldade 1, fase 2 and checkpoint 1: 0.2 + 0.015 + 0.02 + 0.01 = 0.245 chance per
 		// spawn to start a cluster.
-		this.proabilidadeCluster = (float) (0.2f + this.parametros.dificuldade * 0.015f + this.parametros.fase * 0.01f + this.parametros.checkpoint * 0.01f);
+		this.proabilidadeCluster = 0.2f + this.parametros.dificuldade * 0.015f + this.parametros.fase * 0.01f + this.parametros.checkpoint * 0.01f;
 	}
 	
 	public virtual IEnumerator delayRetiraStopAll()
 	{
-		yield return new WaitForSeconds((float) 3);
+		yield return new WaitForSeconds(3);
 		this.stopAll = false;
 	}
 	
@@ -263,10 +263,10 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	{
 		// For dificuldade 1, fase 2 and checkpoint 0: min = 4 - 0.8 - 0.4 = 2.8 s and max = 3.3 s.
 		// The max is always 0.5 s above the min.
-		this.quantidadeTempoMinina = (float) (4f - this.parametros.dificuldade * 0.8f - this.parametros.fase * 0.2f - this.parametros.checkpoint * 0.001f);
-		this.quantidadeTempoMaxima = (float) (4.5f - this.parametros.dificuldade * 0.8f - this.parametros.fase * 0.2f - this.parametros.checkpoint * 0.001f);
+		this.quantidadeTempoMinina = 4f - this.parametros.dificuldade * 0.8f - this.parametros.fase * 0.2f - this.parametros.checkpoint * 0.001f;
+		this.quantidadeTempoMaxima = 4.5f - this.parametros.dificuldade * 0.8f - this.parametros.fase * 0.2f - this.parametros.checkpoint * 0.001f;
 		// For fase 2: 0.065 + 0.04 = 0.105. The 0.45 cap below is first reached at fase 20.
-		this.probabilidadeDrone = (float) (0.065f + this.parametros.fase / (float) 50);
+		this.probabilidadeDrone = 0.065f + this.parametros.fase / (float) 50;
 		if ( this.probabilidadeDrone > 0.45f)
 		{
 			this.probabilidadeDrone = 0.45f;
@@ -291,10 +291,10 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		}
 		// For dificuldade 1 and fase 2: 1.55 + 0.22 + 0.16 = 1.93 for the buildings. Obstacles and
 		// ground then use 1.93 * 2.5 = 4.825.
-		this.velocidade = (float) (1.55f + this.parametros.dificuldade * 0.22f + this.parametros.fase * 0.08f);
-		this.predio1.setVelocidade(-((float) (this.velocidade * this.predio1.multiplicadorDistancia)));
-		this.predio2.setVelocidade(-((float) (this.velocidade * this.predio2.multiplicadorDistancia)));
-		this.predio3.setVelocidade(-((float) (this.velocidade * this.predio3.multiplicadorDistancia)));
+		this.velocidade = 1.55f + this.parametros.dificuldade * 0.22f + this.parametros.fase * 0.08f;
+		this.predio1.setVelocidade(-(this.velocidade * this.predio1.multiplicadorDistancia));
+		this.predio2.setVelocidade(-(this.velocidade * this.predio2.multiplicadorDistancia));
+		this.predio3.setVelocidade(-(this.velocidade * this.predio3.multiplicadorDistancia));
 		this.velocidade = this.velocidade * 2.5f;
 	}
 	
@@ -338,12 +338,12 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	public virtual IEnumerator tutorialGolden()
 	{
 		this.stopAll = true;
-		yield return new WaitForSeconds((float) 6);
+		yield return new WaitForSeconds(6);
 		this.controladorTutorial.jogandoTutorial = true;
 		this.textoTutorialGolden.SetActive(true);
-		yield return new WaitForSeconds((float) 2);
-		this.poolObstaculos.instanciaObstaculos(this.posObstaculoCima, "Amarela", this.velocidade, (float) 0);
-		yield return new WaitForSeconds((float) 5);
+		yield return new WaitForSeconds(2);
+		this.poolObstaculos.instanciaObstaculos(this.posObstaculoCima, "Amarela", this.velocidade, 0);
+		yield return new WaitForSeconds(5);
 		this.textoTutorialGolden.SetActive(false);
 		this.controladorTutorial.jogandoTutorial = false;
 		this.stopAll = false;
@@ -352,12 +352,12 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	public virtual IEnumerator tutorialDoubt()
 	{
 		this.stopAll = true;
-		yield return new WaitForSeconds((float) 6);
+		yield return new WaitForSeconds(6);
 		this.controladorTutorial.jogandoTutorial = true;
 		this.textoTutorialDoubt.SetActive(true);
-		yield return new WaitForSeconds((float) 2);
-		this.poolObstaculos.instanciaObstaculos(this.posObstaculoCima, "Preto", this.velocidade, (float) 0);
-		yield return new WaitForSeconds((float) 5);
+		yield return new WaitForSeconds(2);
+		this.poolObstaculos.instanciaObstaculos(this.posObstaculoCima, "Preto", this.velocidade, 0);
+		yield return new WaitForSeconds(5);
 		this.textoTutorialDoubt.SetActive(false);
 		this.controladorTutorial.jogandoTutorial = false;
 		this.stopAll = false;
@@ -425,7 +425,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 							{
 								if ( UnityEngine.Random.Range( 0, 1f) <= 0.6f)
 								{
-									objeto = this.poolObstaculos.instanciaObstaculos( this.posObstaculoCima, 0, this.probabilidadeExtraCoins, this.probabilidadeDoubts, this.velocidade, (float) 0);
+									objeto = this.poolObstaculos.instanciaObstaculos( this.posObstaculoCima, 0, this.probabilidadeExtraCoins, this.probabilidadeDoubts, this.velocidade, 0);
 								}
 								else 
 								{
@@ -441,7 +441,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 							{
 								if ( UnityEngine.Random.Range( 0, 1f) <= 0.5f)
 								{
-									objeto = this.poolObstaculos.instanciaObstaculos( this.posObstaculoBaixo, 0, this.probabilidadeExtraCoins, this.probabilidadeDoubts, this.velocidade, (float) 0);
+									objeto = this.poolObstaculos.instanciaObstaculos( this.posObstaculoBaixo, 0, this.probabilidadeExtraCoins, this.probabilidadeDoubts, this.velocidade, 0);
 								}
 								else 
 								{
@@ -466,7 +466,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 								{
 									if ( UnityEngine.Random.Range( 0, 1f) <= 0.6f)
 									{
-										objeto = this.poolObstaculos.instanciaObstaculos( this.posObstaculoCima, 0, this.probabilidadeExtraCoins, this.probabilidadeDoubts, this.velocidade, (float) 0);
+										objeto = this.poolObstaculos.instanciaObstaculos( this.posObstaculoCima, 0, this.probabilidadeExtraCoins, this.probabilidadeDoubts, this.velocidade, 0);
 									}
 									else 
 									{
@@ -575,7 +575,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 			this.textosDrone[0].SetActive(true);
 			this.textosDrone[1].SetActive(false);
 			this.textosDrone[2].SetActive(false);
-			yield return new WaitForSeconds((float) 4);
+			yield return new WaitForSeconds(4);
 			this.completouTutDrone0 = true;
 			this.textosDrone[0].SetActive(false);
 		}
@@ -584,40 +584,40 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 			this.controladorAcoes.swordTapOn = false;
 			this.textosDrone[1].SetActive(true);
 			this.swordBotoes[1].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[1].SetActive(true);
 			this.textosDrone[1].SetActive(false);
 			this.textosDrone[2].SetActive(true);
 			this.swordBotoes[0].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(true);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(false);
-			yield return new WaitForSeconds((float) 0.5f);
+			yield return new WaitForSeconds(0.5f);
 			this.swordBotoes[0].SetActive(true);
 			this.textosDrone[2].SetActive(false);
 			this.controladorAcoes.swordTapOn = true;
@@ -628,14 +628,14 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	public virtual void  explodirMissil()
 	{
 		this.laser1.transform.localPosition = new Vector3( 0, 0.3208418f, 0.279211f);
-		this.laser1.rigidbody.velocity = new Vector3( 0, (float) 0, (float) 0);
+		this.laser1.rigidbody.velocity = new Vector3( 0, 0, 0);
 		this.expMissil.Play();
 		this.StartCoroutine_Auto(this.controladorSons.playSound(33));
 	}
 	
 	public virtual IEnumerator controlaDrone()
 	{
-		this.countDrone = (float) 0;
+		this.countDrone = 0;
 		this.StartCoroutine_Auto(this.controladorSons.playSound(34));
 		this.StartCoroutine_Auto(this.controladorSons.playSound(39));
 		this.controladorAcoes.desabilitaPularRolar = true;
@@ -646,23 +646,23 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		// Random.Range on integers excludes the top value, so life is 1 to fase. At fase 0 it is
 		// always 1.
 		drone.renovaVida(1 + UnityEngine.Random.Range(0, this.parametros.fase));
-		this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( 1.3f, (float) 1, -10)));
+		this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( 1.3f, 1, -10)));
 		yield return this.StartCoroutine_Auto(this.desativaClusterDrone());
 		drone.transform.position = new Vector3( 10, 0.5f, -5.4f);
 		// For dificuldade 1 and fase 2: 4 + 2 + (0 or 1) = 6 or 7 shots per burst, capped at 10.
-		var numeroTiros = (float) ((this.parametros.dificuldade + 1) * 2 + this.parametros.fase + UnityEngine.Random.Range(0, 2));
+		float numeroTiros = (this.parametros.dificuldade + 1) * 2 + this.parametros.fase + UnityEngine.Random.Range(0, 2);
 		// For dificuldade 1 the cooldown lies between 1.6 and 4.1 s. It is rolled again after
 		// every cooldown.
-		var tempoReload = (float) (5.1f - this.parametros.dificuldade * 3f + UnityEngine.Random.Range(-0.5f, 2f));
+		float tempoReload = 5.1f - this.parametros.dificuldade * 3f + UnityEngine.Random.Range(-0.5f, 2f);
 		if ( numeroTiros > 10)
 		{
-			numeroTiros = (float) 10;
+			numeroTiros = 10;
 		}
 		
 		yield return this.StartCoroutine_Auto(this.ajustaPosDrone(new Vector3( 4.4f, 0.038f, -5.4f)));
-		drone.transform.rotation = Quaternion.Euler( new Vector3( 270, 90, (float) 0));
+		drone.transform.rotation = Quaternion.Euler( new Vector3( 270, 90, 0));
 		yield return this.StartCoroutine_Auto( this.controladorAcoes.correrKatana());
-		this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( 1.3f, (float) 1, -10)));
+		this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( 1.3f, 1, -10)));
 		this.controladorAcoes.desabilitaPularRolar = false;
 		// The first tutorial part plays until the "tutorialDrone" key holds 1.
 		if ( !PlayerPrefs.HasKey( "tutorialDrone") || ( PlayerPrefs.HasKey( "tutorialDrone") && PlayerPrefs.GetInt( "tutorialDrone") == 0))
@@ -670,7 +670,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 			yield return this.StartCoroutine( "tutorialDrone", 0);
 		}
 		
-		yield return new WaitForSeconds((float) 2);
+		yield return new WaitForSeconds(2);
 		// Players who finished the tutorial get all sword buttons shown at once, instead of the
 		// tutorial's blinking.
 		if ( PlayerPrefs.HasKey( "tutorialDrone") && PlayerPrefs.GetInt( "tutorialDrone") == 1)
@@ -702,13 +702,13 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		if ( !this.controladorAcoes.estaMorto)
 		{
 			this.controladorAcoes.invencivelCheckpoint(false);
-			this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( 1.3f, (float) 1, -10)));
-			int randLaser = (int) 0;
-			int tirosAtuais = (int) 0;
-			float countPos = (float) 0;
-			float countReload = (float) 0;
-			float countTiro = (float) 0;
-			float porcentagemHeat = (float) 0;
+			this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( 1.3f, 1, -10)));
+			int randLaser = 0;
+			int tirosAtuais = 0;
+			float countPos = 0;
+			float countReload = 0;
+			float countTiro = 0;
+			float porcentagemHeat = 0;
 			while (!drone.morreu() && !this.controladorAcoes.estaMorto)
 			{
 				while (tirosAtuais < numeroTiros && ( !drone.morreu() && ( !this.controladorAcoes.estaMorto)))
@@ -734,16 +734,16 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 							this.StartCoroutine_Auto(this.ajustaPosDrone(new Vector3( 4.500197f, 0.93f, -5.4f)));
 						}
 						
-						countPos = (float) 0;
+						countPos = 0;
 					}
 					
 					tirosAtuais = tirosAtuais + 1;
 					// Heat runs to 2/3 on the last shot. For 6 shots the last one gives 6 / 9. It
 					// then jumps to full red for the cooldown.
-					porcentagemHeat = tirosAtuais / (float) (numeroTiros + (numeroTiros / (float) 2));
-					drone.renderer.material.SetColor( "_RimColor", (Color) Color.Lerp( corDroneOriginal, (Color) Color.red, porcentagemHeat));
-					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( corParticulaDroneOriginal, (Color) Color.red, porcentagemHeat);
-					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( corParticulaDroneOriginal, (Color) Color.red, porcentagemHeat);
+					porcentagemHeat = tirosAtuais / (numeroTiros + (numeroTiros / 2));
+					drone.renderer.material.SetColor( "_RimColor", Color.Lerp( corDroneOriginal, Color.red, porcentagemHeat));
+					this.particulasFogoDrone[0].startColor = Color.Lerp( corParticulaDroneOriginal, Color.red, porcentagemHeat);
+					this.particulasFogoDrone[1].startColor = Color.Lerp( corParticulaDroneOriginal, Color.red, porcentagemHeat);
 					countPos += 1.5f;
 					// Shots are 1.5 s apart, measured in frame time.
 					while (!(countTiro >= 1.5f) && !drone.morreu() && !this.controladorAcoes.estaMorto)
@@ -756,7 +756,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 					{
 						yield return null;
 					}
-					countTiro = (float) 0;
+					countTiro = 0;
 				}
 				
 				while (!this.droneOn || this.controladorMudancaMenus.shopOn)
@@ -774,9 +774,9 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 					
 				}
 				
-				drone.renderer.material.SetColor( "_RimColor", (Color) Color.red);
-				this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.red;
-				this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.red;
+				drone.renderer.material.SetColor( "_RimColor", Color.red);
+				this.particulasFogoDrone[0].startColor = Color.red;
+				this.particulasFogoDrone[1].startColor = Color.red;
 				if ( !this.controladorAcoes.estaMorto)
 				{
 					this.StartCoroutine_Auto(this.controladorSons.playSound(36));
@@ -792,11 +792,11 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 						yield return null;
 					}
 					
-					countReload += (float) Time.deltaTime;
-					porcentagemHeat = (float) (countReload / tempoReload);
-					drone.renderer.material.SetColor( "_RimColor", (Color) Color.Lerp( (Color) Color.red, corDroneOriginal, porcentagemHeat));
-					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( (Color) Color.red, corParticulaDroneOriginal, porcentagemHeat);
-					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( (Color) Color.red, corParticulaDroneOriginal, porcentagemHeat);
+					countReload += Time.deltaTime;
+					porcentagemHeat = countReload / tempoReload;
+					drone.renderer.material.SetColor( "_RimColor", Color.Lerp( Color.red, corDroneOriginal, porcentagemHeat));
+					this.particulasFogoDrone[0].startColor = Color.Lerp( Color.red, corParticulaDroneOriginal, porcentagemHeat);
+					this.particulasFogoDrone[1].startColor = Color.Lerp( Color.red, corParticulaDroneOriginal, porcentagemHeat);
 					yield return null;
 				}
 				
@@ -806,7 +806,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 				}
 				
 				this.heatDrone.Stop();
-				countReload = (float) 0;
+				countReload = 0;
 				if ( !this.controladorAcoes.estaMorto && !drone.morreu())
 				{
 					this.StartCoroutine_Auto(this.controladorSons.playSound(8));
@@ -814,18 +814,18 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 				}
 				
 				// Then 1 s toward white and 0.5 s back to the original, before the next burst.
-				while (countReload < (float) 1 && ( !drone.morreu() && ( !this.controladorAcoes.estaMorto)))
+				while (countReload < 1 && ( !drone.morreu() && ( !this.controladorAcoes.estaMorto)))
 				{
 					while (!this.droneOn || this.controladorMudancaMenus.shopOn)
 					{
 						yield return null;
 					}
 					
-					countReload += (float) Time.deltaTime;
-					porcentagemHeat = (float) (countReload / ((float) 1));
-					drone.renderer.material.SetColor( "_RimColor", (Color) Color.Lerp( corDroneOriginal, (Color) Color.white, porcentagemHeat));
-					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( corParticulaDroneOriginal, (Color) Color.white, porcentagemHeat);
-					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( corParticulaDroneOriginal, (Color) Color.white, porcentagemHeat);
+					countReload += Time.deltaTime;
+					porcentagemHeat = countReload / 1;
+					drone.renderer.material.SetColor( "_RimColor", Color.Lerp( corDroneOriginal, Color.white, porcentagemHeat));
+					this.particulasFogoDrone[0].startColor = Color.Lerp( corParticulaDroneOriginal, Color.white, porcentagemHeat);
+					this.particulasFogoDrone[1].startColor = Color.Lerp( corParticulaDroneOriginal, Color.white, porcentagemHeat);
 					yield return null;
 				}
 				
@@ -835,7 +835,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 					this.StartCoroutine_Auto(this.controladorSons.playSound(34));
 				}
 				
-				countReload = (float) 0;
+				countReload = 0;
 				while (countReload < 0.5f && ( !drone.morreu() && ( !this.controladorAcoes.estaMorto)))
 				{
 					while (!this.droneOn || this.controladorMudancaMenus.shopOn)
@@ -843,48 +843,48 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 						yield return null;
 					}
 					
-					countReload += (float) Time.deltaTime;
-					porcentagemHeat = (float) (countReload / ((float) 0.5));
-					drone.renderer.material.SetColor( "_RimColor", (Color) Color.Lerp( (Color) Color.white, corDroneOriginal, porcentagemHeat));
-					this.particulasFogoDrone[((int) 0)].startColor = (Color) Color.Lerp( (Color) Color.white, corParticulaDroneOriginal, porcentagemHeat);
-					this.particulasFogoDrone[((int) 1)].startColor = (Color) Color.Lerp( (Color) Color.white, corParticulaDroneOriginal, porcentagemHeat);
+					countReload += Time.deltaTime;
+					porcentagemHeat = countReload / 0.5f;
+					drone.renderer.material.SetColor( "_RimColor", Color.Lerp( Color.white, corDroneOriginal, porcentagemHeat));
+					this.particulasFogoDrone[0].startColor = Color.Lerp( Color.white, corParticulaDroneOriginal, porcentagemHeat);
+					this.particulasFogoDrone[1].startColor = Color.Lerp( Color.white, corParticulaDroneOriginal, porcentagemHeat);
 					yield return null;
 				}
-				countReload = (float) 0;
-				tempoReload = (float) (5.1f - this.parametros.dificuldade * 3f + UnityEngine.Random.Range(-0.5f, 2f));
-				tirosAtuais = (int) 0;
-				countPos = (float) 0;
+				countReload = 0;
+				tempoReload = 5.1f - this.parametros.dificuldade * 3f + UnityEngine.Random.Range(-0.5f, 2f);
+				tirosAtuais = 0;
+				countPos = 0;
 			}
 			
 			drone.renderer.material.SetColor( "_RimColor", corDroneOriginal);
-			this.particulasFogoDrone[((int) 0)].startColor = corParticulaDroneOriginal;
-			this.particulasFogoDrone[((int) 1)].startColor = corParticulaDroneOriginal;
+			this.particulasFogoDrone[0].startColor = corParticulaDroneOriginal;
+			this.particulasFogoDrone[1].startColor = corParticulaDroneOriginal;
 			// After pararDrone, stopDrone is set and this ending does not run.
 			if ( !this.stopDrone)
 			{
 				if ( !this.controladorAcoes.estaMorto)
 				{
 					this.StartCoroutine_Auto(this.ajustaPosDrone(new Vector3( 4.500197f, 1.249714f, -5.555155f)));
-					this.laser1.rigidbody.velocity = new Vector3( 0, (float) 0, (float) 0);
+					this.laser1.rigidbody.velocity = new Vector3( 0, 0, 0);
 					this.laser1.transform.localPosition = new Vector3( 0, 0.07f, 0.279211f);
 					this.explosaoDrone.Play();
 					drone.animation.Play();
 					this.StartCoroutine_Auto(this.controladorSons.playSound(37));
-					this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( (float) 0, (float) 1, -10)));
-					yield return new WaitForSeconds((float) 2);
+					this.StartCoroutine_Auto(this.ajustaCamDrone(new Vector3( 0, 1, -10)));
+					yield return new WaitForSeconds(2);
 					// The katana ends 2 s after the explosion, and spawning resumes 2 s after
 					// that.
 					this.StartCoroutine_Auto( this.controladorAcoes.acabouKatana());
-					yield return new WaitForSeconds((float) 2);
+					yield return new WaitForSeconds(2);
 					this.stopAll = false;
 				}
 				else
 				{
 					this.explodirMissil();
-					yield return new WaitForSeconds((float) 2);
+					yield return new WaitForSeconds(2);
 				}
-				this.StartCoroutine_Auto(this.ajustaPosDrone(new Vector3( 4.7f, (float) 10, -5.4f)));
-				drone.transform.rotation = Quaternion.Euler( new Vector3( 270, 90, (float) 0));
+				this.StartCoroutine_Auto(this.ajustaPosDrone(new Vector3( 4.7f, 10, -5.4f)));
+				drone.transform.rotation = Quaternion.Euler( new Vector3( 270, 90, 0));
 				this.droneOn = false;
 				this.controladorMudancaMenus.desabilitaHudsJogo(true);
 				
@@ -916,9 +916,9 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 				this.controladorSons.stopSound(39);
 				// Counts countDrone back up to 20 so FixedUpdate's countDrone >= 20 check can pass
 				// again. This holds for 20 s after the fight.
-				while (this.countDrone <= (float) 20)
+				while (this.countDrone <= 20)
 				{
-					this.countDrone += (float) Time.deltaTime;
+					this.countDrone += Time.deltaTime;
 					yield return null;
 				}
 			}
@@ -932,8 +932,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		this.clusterOn = false;
 		this.controladorAcoes.clusterMode(false);
 		this.StartCoroutine_Auto(this.voltaRotationDrone());
-		var countSaida = (float) 0;
-		while (camMain.transform.position != this.posCameraInicio && ( !(countSaida == (float) 0) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
+		float countSaida = 0;
+		while (camMain.transform.position != this.posCameraInicio && ( !(countSaida == 0) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
 		{
 			camMain.transform.position = new Vector3( Mathf.Lerp( camMain.transform.position.x, this.posCameraInicio.x, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.position.y, this.posCameraInicio.y, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.position.z, this.posCameraInicio.z, Time.deltaTime * 2));
 			countSaida += Time.deltaTime;
@@ -943,8 +943,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	
 	private IEnumerator voltaRotationDrone()
 	{
-		var countSaida = (float) 0;
-		while (camMain.transform.rotation.eulerAngles != this.rotCameraInicio && ( !(countSaida >= (float) 2) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
+		float countSaida = 0;
+		while (camMain.transform.rotation.eulerAngles != this.rotCameraInicio && ( !(countSaida >= 2) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
 		{
 			camMain.transform.rotation = Quaternion.Euler( new Vector3( Mathf.Lerp( camMain.transform.rotation.eulerAngles.x, this.rotCameraInicio.x, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.rotation.eulerAngles.y, this.rotCameraInicio.y, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.rotation.eulerAngles.z, this.rotCameraInicio.z, Time.deltaTime * 2)));
 			countSaida += Time.deltaTime;
@@ -956,8 +956,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	{
 		// The position is lerped for at most 1 s, then snapped to pos. It stops early if the drone
 		// is stopped or the hero dies, but the snap still happens.
-		var countSaida = (float) 0;
-		while (this.drone.transform.position != pos && ( !(countSaida >= (float) 1) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
+		float countSaida = 0;
+		while (this.drone.transform.position != pos && ( !(countSaida >= 1) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
 		{
 			this.drone.transform.position = new Vector3( Mathf.Lerp( this.drone.transform.position.x, pos.x, Time.deltaTime * 6), Mathf.Lerp( this.drone.transform.position.y, pos.y, Time.deltaTime * 6), Mathf.Lerp( this.drone.transform.position.z, pos.z, Time.deltaTime * 6));
 			countSaida += Time.deltaTime;
@@ -968,7 +968,7 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	
 	private IEnumerator ajustaRotDrone( Vector3 rot)
 	{
-		var countSaida = (float) 0;
+		float countSaida = 0;
 		while (this.drone.transform.rotation.eulerAngles != rot && countSaida < 2)
 		{
 			this.drone.transform.rotation = Quaternion.Euler( new Vector3( Mathf.Lerp( this.drone.transform.rotation.eulerAngles.x, rot.x, Time.deltaTime * 4), Mathf.Lerp( this.drone.transform.rotation.eulerAngles.y, rot.y, Time.deltaTime * 4), Mathf.Lerp( this.drone.transform.rotation.eulerAngles.z, rot.z, Time.deltaTime * 4)));
@@ -987,20 +987,20 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		if (tipoLaser == 0)
 		{
 			this.laser1.transform.localPosition = new Vector3( 0, 0.3208418f, 0.279211f);
-			this.laser1.rigidbody.velocity = new Vector3( -5.8f + reducaoVelocidade, (float) 0, (float) 0);
+			this.laser1.rigidbody.velocity = new Vector3( -5.8f + reducaoVelocidade, 0, 0);
 		}
 		else if ( tipoLaser == 1)
 		{
 			this.laser1.transform.localPosition = new Vector3( 0, 0.3208418f, 0.279211f);
-			this.laser1.rigidbody.velocity = new Vector3( -6.3f+ reducaoVelocidade, (float) 0, (float) 0);
+			this.laser1.rigidbody.velocity = new Vector3( -6.3f+ reducaoVelocidade, 0, 0);
 		}
 		this.StartCoroutine_Auto(this.controladorSons.playSound(32));
 	}
 	
 	public virtual IEnumerator ajustaCamDrone( Vector3 pos)
 	{
-		var countSaida = (float) 0;
-		while (camMain.transform.position != pos && ( !(countSaida >= (float) 1) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
+		float countSaida = 0;
+		while (camMain.transform.position != pos && ( !(countSaida >= 1) && ( !this.stopDrone && ( !this.controladorAcoes.estaMorto))))
 		{
 			camMain.transform.position = new Vector3( Mathf.Lerp( camMain.transform.position.x, pos.x, Time.deltaTime * 4), Mathf.Lerp( camMain.transform.position.y, pos.y, Time.deltaTime * 4), Mathf.Lerp( camMain.transform.position.z, pos.z, Time.deltaTime * 4));
 			countSaida += Time.deltaTime;
@@ -1017,8 +1017,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 			this.posCameraInicio = camMain.transform.position;
 			this.rotCameraInicio = camMain.transform.rotation.eulerAngles;
 			this.StartCoroutine_Auto(this.ajustaRotation());
-			var countSaida = (float) 0;
-			while (camMain.transform.position != this.posCameraCluster && ( this.clusterOn && ( !(countSaida >= (float) 2) && ( this.clusterOn && ( !this.controladorAcoes.estaMorto && ( !this.stopAll && ( !this.controladorAcoes.animCheckpoint)))))))
+			float countSaida = 0;
+			while (camMain.transform.position != this.posCameraCluster && ( this.clusterOn && ( !(countSaida >= 2) && ( this.clusterOn && ( !this.controladorAcoes.estaMorto && ( !this.stopAll && ( !this.controladorAcoes.animCheckpoint)))))))
 			{
 				camMain.transform.position = new Vector3( Mathf.Lerp( camMain.transform.position.x, this.posCameraCluster.x, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.position.y, this.posCameraCluster.y, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.position.z, this.posCameraCluster.z, Time.deltaTime * 2));
 				countSaida += Time.deltaTime;
@@ -1029,8 +1029,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	
 	private IEnumerator ajustaRotation()
 	{
-		var countSaida = (float) 0;
-		while (camMain.transform.rotation.eulerAngles != this.rotCameraCluster && ( this.clusterOn && ( !(countSaida >= (float) 2) && ( !this.controladorAcoes.animCheckpoint && ( !this.controladorAcoes.estaMorto && ( !this.stopAll))))))
+		float countSaida = 0;
+		while (camMain.transform.rotation.eulerAngles != this.rotCameraCluster && ( this.clusterOn && ( !(countSaida >= 2) && ( !this.controladorAcoes.animCheckpoint && ( !this.controladorAcoes.estaMorto && ( !this.stopAll))))))
 		{
 			camMain.transform.rotation = Quaternion.Euler( new Vector3( Mathf.Lerp( camMain.transform.rotation.eulerAngles.x, this.rotCameraCluster.x, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.rotation.eulerAngles.y, this.rotCameraCluster.y, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.rotation.eulerAngles.z, this.rotCameraCluster.z, Time.deltaTime * 2)));
 			countSaida += Time.deltaTime;
@@ -1045,8 +1045,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 			this.clusterOn = false;
 			this.controladorAcoes.clusterMode(false);
 			this.StartCoroutine_Auto(this.voltaRotation());
-			var countSaida = (float) 0;
-			while (camMain.transform.position != this.posCameraInicio && ( !this.clusterOn && ( !(countSaida >= (float) 2) && ( !this.clusterOn && ( !this.controladorAcoes.animCheckpoint && ( !this.controladorAcoes.estaMorto && ( !this.stopAll)))))))
+			float countSaida = 0;
+			while (camMain.transform.position != this.posCameraInicio && ( !this.clusterOn && ( !(countSaida >= 2) && ( !this.clusterOn && ( !this.controladorAcoes.animCheckpoint && ( !this.controladorAcoes.estaMorto && ( !this.stopAll)))))))
 			{
 				camMain.transform.position = new Vector3( Mathf.Lerp( camMain.transform.position.x, this.posCameraInicio.x, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.position.y, this.posCameraInicio.y, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.position.z, this.posCameraInicio.z, Time.deltaTime * 2));
 				countSaida += Time.deltaTime;
@@ -1057,8 +1057,8 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	
 	private IEnumerator voltaRotation()
 	{
-		var countSaida = (float) 0;
-		while (camMain.transform.rotation.eulerAngles != this.rotCameraInicio && ( !this.clusterOn && ( !(countSaida >= (float) 2) && ( !this.controladorAcoes.animCheckpoint && ( !this.controladorAcoes.estaMorto && ( !this.stopAll))))))
+		float countSaida = 0;
+		while (camMain.transform.rotation.eulerAngles != this.rotCameraInicio && ( !this.clusterOn && ( !(countSaida >= 2) && ( !this.controladorAcoes.animCheckpoint && ( !this.controladorAcoes.estaMorto && ( !this.stopAll))))))
 		{
 			camMain.transform.rotation = Quaternion.Euler( new Vector3( Mathf.Lerp( camMain.transform.rotation.eulerAngles.x, this.rotCameraInicio.x, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.rotation.eulerAngles.y, this.rotCameraInicio.y, Time.deltaTime * 2), Mathf.Lerp( camMain.transform.rotation.eulerAngles.z, this.rotCameraInicio.z, Time.deltaTime * 2)));
 			countSaida += Time.deltaTime;
@@ -1074,14 +1074,14 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		{
 			if (i == 3)
 			{
-				this.objeto = this.poolObstaculos.instanciaObstaculos(posicaoCima, 2, this.probabilidadeExtraCoins, this.probabilidadeDoubts, (float) 0, (float) 0);
+				this.objeto = this.poolObstaculos.instanciaObstaculos(posicaoCima, 2, this.probabilidadeExtraCoins, this.probabilidadeDoubts, 0, 0);
 			}
 			else
 			{
-				this.objeto = this.poolObstaculos.instanciaObstaculos(posicaoCima, 2, this.probabilidadeExtraCoins, this.probabilidadeDoubts, (float) 0, (float) 0);
+				this.objeto = this.poolObstaculos.instanciaObstaculos(posicaoCima, 2, this.probabilidadeExtraCoins, this.probabilidadeDoubts, 0, 0);
 			}
-			this.objeto.rigidbody.velocity = new Vector3( - this.velocidade, - this.velocidade * 1.5f / 2.5f, (float) 0);
-			posicaoCima += new Vector3( 3.3f, (float) 0, (float) 0);
+			this.objeto.rigidbody.velocity = new Vector3( - this.velocidade, - this.velocidade * 1.5f / 2.5f, 0);
+			posicaoCima += new Vector3( 3.3f, 0, 0);
 			// The delay shrinks with speed. At 4.825 it is 0.48 - 0.22 * 4.825 / 5 ≈ 0.268 s.
 			yield return new WaitForSeconds(0.48f - 0.22f * this.velocidade / 2.5f / 2);
 		}
