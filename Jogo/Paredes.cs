@@ -7,7 +7,7 @@ public class Paredes : MonoBehaviour {
 	/// Starts at 6 until setTipeWall is called; a value with no material branch keeps the current
 	/// material.
 	/// </summary>
-	int tipo = 6;
+	int tipo = (int)TiposParedes.checkpoint;
 	
 	private ControladorDisparaObstaculos controladorObjetos;
 
