@@ -54,7 +54,7 @@ public class ItemFase : MonoBehaviour {
 		
 		// Integer Random.Range excludes its upper bound, so this gives 0 to 3, matching the four
 		// materials.
-		setTipo(Mathf.RoundToInt((float)Random.Range(0,4)));
+		setTipo(Mathf.RoundToInt(Random.Range(0,4)));
 		
 		// Four equal-chance launch heights; higher starts get downward drift, lower ones upward,
 		// keeping items near the play band.
