@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
 
 [System.Serializable]
 public class ControladorDisparaObstaculos : MonoBehaviour
@@ -113,25 +112,9 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		System.Collections.IEnumerator enumerator = this.swordBotoes.GetEnumerator();;
-		
-		try
+		foreach (GameObject objeto in this.swordBotoes)
 		{
-			while (enumerator.MoveNext())
-			{
-				GameObject objeto = (GameObject) enumerator.Current;
-				objeto.SetActive(false);
-			}
-		}
-		finally
-		{
-			if (!(enumerator is System.IDisposable))
-			{
-			}
-			else
-			{
-				((System.IDisposable) enumerator).Dispose();
-			}
+			objeto.SetActive(false);
 		}
 	}
 	
@@ -552,25 +535,9 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 	{
 		if (tipo == 0)
 		{
-			System.Collections.IEnumerator enumerator = swordBotoes.GetEnumerator();
-			
-			try
+			foreach (GameObject objeto in swordBotoes)
 			{
-				while (enumerator.MoveNext())
-				{
-					var objeto = (GameObject)enumerator.Current;
-					objeto.SetActive(false);
-				}
-			}
-			finally
-			{
-				if (!(enumerator is System.IDisposable))
-				{
-				}
-				else
-				{
-					((System.IDisposable) enumerator).Dispose();
-				}
+				objeto.SetActive(false);
 			}
 			this.textosDrone[0].SetActive(true);
 			this.textosDrone[1].SetActive(false);
@@ -675,25 +642,9 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 		// tutorial's blinking.
 		if ( PlayerPrefs.HasKey( "tutorialDrone") && PlayerPrefs.GetInt( "tutorialDrone") == 1)
 		{
-			System.Collections.IEnumerator enumerator1 = this.swordBotoes.GetEnumerator();;
-			
-			try
+			foreach (GameObject objeto in this.swordBotoes)
 			{
-				while (enumerator1.MoveNext())
-				{
-					GameObject objeto = (GameObject) enumerator1.Current;
-					objeto.SetActive(true);
-				}
-			}
-			finally
-			{
-				if (!(enumerator1 is System.IDisposable))
-				{
-				}
-				else
-				{
-					((System.IDisposable) enumerator1).Dispose();
-				}
+				objeto.SetActive(true);
 			}
 			
 		}
@@ -888,25 +839,9 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 				this.droneOn = false;
 				this.controladorMudancaMenus.desabilitaHudsJogo(true);
 				
-				System.Collections.IEnumerator enumerator2 = this.swordBotoes.GetEnumerator();
-				
-				try
+				foreach (GameObject objeto in this.swordBotoes)
 				{
-					while (enumerator2.MoveNext())
-					{
-						var objeto = (GameObject)enumerator2.Current;
-						objeto.SetActive(false);
-					}
-				}
-				finally
-				{
-					if (!(enumerator2 is System.IDisposable))
-					{
-					}
-					else
-					{
-						((System.IDisposable) enumerator2).Dispose();
-					}
+					objeto.SetActive(false);
 				}
 				// The tutorial is saved as done only when both parts finished in this fight.
 				if (this.completouTutDrone0 && this.completouTutDrone1)
