@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -141,7 +140,7 @@ public class ControladorAcoesMenus : MonoBehaviour
                 // about 14 frames.
                 this.countAction = 0f;
 
-                if (this.acertouPC || (!RuntimeServices.EqualityOperator(toque, null) && toque.phase == TouchPhase.Ended))
+                if (this.acertouPC || toque.phase == TouchPhase.Ended)
                 {
                     if (this.hit.collider.name == "IniciaJogo")
                     {
