@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class AjustaPsicoesBotoes : MonoBehaviour
 {
-    public AjustaPsicoesBotoes()
-    {
-    }
-
     public virtual void Awake()
     {
         // FindObjectsOfType only returns active objects, so a button that is inactive when Awake
@@ -161,9 +157,5 @@ public class AjustaPsicoesBotoes : MonoBehaviour
                 }
             }
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

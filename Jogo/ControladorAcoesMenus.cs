@@ -18,10 +18,6 @@ public class ControladorAcoesMenus : MonoBehaviour
     public GameObject hudsMenuPaused;
     public GameObject comingsoon;
 
-    public ControladorAcoesMenus()
-    {
-    }
-
     public virtual void Start()
     {
         this.controladorMudancaMenus = (ControladorMudancaMenus)GameObject.Find("ControladorMenu").GetComponent("ControladorMudancaMenus");
@@ -451,9 +447,5 @@ public class ControladorAcoesMenus : MonoBehaviour
     public virtual void comprarItem(int item)
     {
         this.controladorMudancaMenus.comprarItem(item);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1021,8 +1021,4 @@ public class ControladorDisparaObstaculos : MonoBehaviour
 			yield return new WaitForSeconds(0.48f - 0.22f * this.velocidade / 2.5f / 2);
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -47,6 +47,4 @@ public class ControladorDistancia : MonoBehaviour {
 		distancia = valor;
 		hudDistancia.text = Mathf.RoundToInt(distancia) + "m";	
 	}
-	
-	public virtual void Main() {}
 }

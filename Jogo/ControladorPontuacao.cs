@@ -162,6 +162,4 @@ public class ControladorPontuacao : MonoBehaviour {
 		else
 			perfect = 			(PlayerPrefs.GetInt("perfect"+parametros.dificuldade+parametros.isSurvival) == 0 ? false : true);
 	}
-	
-	public virtual void Main() {}
 }

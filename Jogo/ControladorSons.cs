@@ -371,6 +371,4 @@ public class ControladorSons : MonoBehaviour {
 	public virtual void atualizaVelocidadePassos(float valor) {
 		audiHeroLoop.pitch = valor;
 	}
-	
-	public virtual void Main() {}
 }

@@ -10,6 +10,4 @@ public class Fase0 : MonoBehaviour {
         // Hands off straight to build index 1, so this scene must stay at index 0.
         Application.LoadLevel(1);
     }
-	
-	public virtual void Main() {}
 }

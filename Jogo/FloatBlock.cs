@@ -50,8 +50,4 @@ public class FloatBlock : MonoBehaviour
 
         this.counter++;
     }
-
-    public virtual void Main()
-    {
-    }
 }

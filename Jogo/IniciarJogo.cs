@@ -24,6 +24,4 @@ public class IniciarJogo : MonoBehaviour {
 	private void iniciaLoading() {
 		loading.SetActive(true);	
 	}
-	
-	public virtual void Main() {}
 }

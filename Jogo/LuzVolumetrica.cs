@@ -34,6 +34,4 @@ public class LuzVolumetrica : MonoBehaviour {
 		alpha = alpha + controle;
 		y++;
 	}
-	
-	public virtual void Main() {}
 }

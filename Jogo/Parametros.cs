@@ -19,6 +19,4 @@ public class Parametros : MonoBehaviour {
         fase = 0;
         checkpoint = 0;
     }
-	
-	public virtual void Main() {}
 }

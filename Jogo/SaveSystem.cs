@@ -224,6 +224,4 @@ public class SaveSystem : MonoBehaviour {
 		// Flushes every key written above in a single save.
 		PlayerPrefs.Save();
 	}
-	
-	public virtual void Main() {}
 }
