@@ -102,11 +102,11 @@ public class ControladorAcoes : MonoBehaviour
     private ControladorSons controladorSons;
     private int tipoParedeAtual;
     private bool isLeftSide;
-    private float speedSwipeY = 0;
-    private float speedSwipeX = 0;
+    private float distanciaSwipeY = 0;
+    private float distanciaSwipeX = 0;
     private float randomAction;
     private int coeficienteDoubleCoins = 1;
-    private BoxCollider garudaObj;
+    private BoxCollider colisorGaruda;
     private ParticleEmitter efeitoPhoenixParticula;
     private Light efeitoPhoenixLight;
     public float swipeThresh = 20f;
@@ -171,7 +171,7 @@ public class ControladorAcoes : MonoBehaviour
         // it on, and desabilitaColliderAcao switches it off again.
         colliderAcao = gameObject.GetComponent("BoxCollider") as BoxCollider;
         poolObstaculos = GameObject.Find("ControladorPool").GetComponent("ControladorPoolObjetos") as ControladorPoolObjetos;
-        garudaObj = GameObject.Find("Garuda").GetComponent("BoxCollider") as BoxCollider;
+        colisorGaruda = GameObject.Find("Garuda").GetComponent("BoxCollider") as BoxCollider;
         parametros = GameObject.Find("ControladorParametros").GetComponent("Parametros") as Parametros;
         controladorDisparaObjetos = GameObject.Find("ControladorDisparaObjetos").GetComponent("ControladorDisparaObstaculos") as ControladorDisparaObstaculos;
         controladorFase = GameObject.Find("ControladorFase").GetComponent("ControlaFase") as ControlaFase;
@@ -437,7 +437,7 @@ public class ControladorAcoes : MonoBehaviour
         controladorSons.stopSound(10);
         zapdosShield.Stop();
         heroMesh.renderer.materials = materialOriginal;
-        garudaObj.enabled = false;
+        colisorGaruda.enabled = false;
         controladorSons.stopSound(7);
     }
 
@@ -552,15 +552,15 @@ public class ControladorAcoes : MonoBehaviour
                 }
                 else if (!desabilitaPularRolar)
                 {
-                    speedSwipeY = toque.position.y - posInicioSwipe.y;
-                    speedSwipeX = toque.position.x - posInicioSwipe.x;
+                    distanciaSwipeY = toque.position.y - posInicioSwipe.y;
+                    distanciaSwipeX = toque.position.x - posInicioSwipe.x;
                     // Vertical swipe distance from the touch start: up past the threshold jumps,
                     // down past it rolls. Horizontal distance is recorded but not acted on here.
-                    if (speedSwipeY >= swipeThresh)
+                    if (distanciaSwipeY >= swipeThresh)
                     {
                         CharacterControlSwipeAndShake(0);
                     }
-                    else if (speedSwipeY <= -swipeThresh)
+                    else if (distanciaSwipeY <= -swipeThresh)
                     {
                         CharacterControlSwipeAndShake(1);
                     }
@@ -821,12 +821,12 @@ public class ControladorAcoes : MonoBehaviour
     /// </summary>
     public IEnumerator tiraParedesEburacos()
     {
-        garudaObj.enabled = true;
-        garudaObj.size = new Vector3(1, 1, 1);
-        garudaObj.center = new Vector3(-0.3f, 0, 0);
+        colisorGaruda.enabled = true;
+        colisorGaruda.size = new Vector3(1, 1, 1);
+        colisorGaruda.center = new Vector3(-0.3f, 0, 0);
         controlaCenario.tirarBuracos();
         yield return new WaitForSeconds(0.2f);
-        garudaObj.enabled = false;
+        colisorGaruda.enabled = false;
         voltaParedes();
     }
 
@@ -1076,7 +1076,7 @@ public class ControladorAcoes : MonoBehaviour
     /// </summary>
     public bool usandoImpu()
     {
-        return garudaObj.enabled;
+        return colisorGaruda.enabled;
     }
 
     /// <summary>
@@ -1551,7 +1551,7 @@ public class ControladorAcoes : MonoBehaviour
                 efeitoPhoenixRevive2.emit = false;
                 efeitoPhoenixReviveLuz.enabled = false;
                 efeitoPhoenixReviveGlow.active = false;
-                garudaObj.enabled = false;
+                colisorGaruda.enabled = false;
                 fadeMask = false;
                 while (maskReset.renderer.material.color.a > 3)
                 {
@@ -2154,10 +2154,10 @@ public class ControladorAcoes : MonoBehaviour
                 // Zeroing the trail time before the teleport keeps the trail from streaking across
                 // the jump.
                 trailEfeitoGaruda.time = 0;
-                garudaObj.enabled = true;
+                colisorGaruda.enabled = true;
                 // A thin collider during the wind-up, widened when the sweep starts.
-                garudaObj.size = new Vector3(0.1f, 1, 1);
-                garudaObj.center = new Vector3(-0.5f, 0, 0);
+                colisorGaruda.size = new Vector3(0.1f, 1, 1);
+                colisorGaruda.center = new Vector3(-0.5f, 0, 0);
                 yield return new WaitForSeconds(0.6f);
                 efeitoGaruda.active = true;
                 trailEfeitoGaruda.time = 0.2f;
@@ -2169,12 +2169,12 @@ public class ControladorAcoes : MonoBehaviour
                 {
                     efeitoGaruda.rigidbody.velocity = new Vector3(-20, 0, 0);
                 }
-                garudaObj.size = new Vector3(1, 1, 1);
-                garudaObj.center = new Vector3(-0.3f, 0, 0);
+                colisorGaruda.size = new Vector3(1, 1, 1);
+                colisorGaruda.center = new Vector3(-0.3f, 0, 0);
                 efeitoGarudaInicio.emit = false;
                 yield return new WaitForSeconds(1);
                 efeitoGaruda.rigidbody.velocity = new Vector3(0, 0, 0);
-                garudaObj.enabled = false;
+                colisorGaruda.enabled = false;
                 yield return new WaitForSeconds(0.5f);
                 inverte = !inverte;
                 inverteGaruda(inverte);
@@ -2184,9 +2184,9 @@ public class ControladorAcoes : MonoBehaviour
         }
         else if (item.Equals("Zapdos"))
         {
-            garudaObj.enabled = true;
-            garudaObj.size = new Vector3(0.1f, 1, 1);
-            garudaObj.center = new Vector3(-0.5f, 0, 0);
+            colisorGaruda.enabled = true;
+            colisorGaruda.size = new Vector3(0.1f, 1, 1);
+            colisorGaruda.center = new Vector3(-0.5f, 0, 0);
             StartCoroutine_Auto(controladorSons.playSound(6));
             hudsItens[1].texture = impuUsando;
             removeDoubts();
@@ -2215,7 +2215,7 @@ public class ControladorAcoes : MonoBehaviour
             zapdosShield.Stop();
             yield return new WaitForSeconds(2);
             heroMesh.renderer.materials = materialOriginal;
-            garudaObj.enabled = false;
+            colisorGaruda.enabled = false;
             controladorSons.stopSound(7);
             hudsItens[1].texture = hudsAtivadas[1];
         }
