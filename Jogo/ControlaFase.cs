@@ -554,7 +554,7 @@ public class ControlaFase : MonoBehaviour
     }
 
     IEnumerator  moveBarreira(float pos,bool isDireita ){
-        float posX = new float();
+        float posX = 0;
         // Speed grows 1.5x every frame, so the slide accelerates. At 60 fps the first step is
         // about 1.4 px, and 140 px is covered in roughly ten frames.
         float coefLog = 1;

@@ -252,7 +252,7 @@ public class ControladorMudancaMenus : MonoBehaviour {
 		paredes = GameObject.FindGameObjectsWithTag("Paredes");
 		saveSystem = (SaveSystem) GameObject.Find("SaveController").GetComponent("SaveSystem");
 		controladorSons = (ControladorSons) GameObject.Find("ControladorSons").GetComponent("ControladorSons");
-        controladorIdioma = (ControladorIdioma)GameObject.Find("ControladorIdioma").GetComponent("ControladorIdioma");;
+        controladorIdioma = (ControladorIdioma)GameObject.Find("ControladorIdioma").GetComponent("ControladorIdioma");
 		arrowSidemenu = sidemenu.transform.Find("SideMenuArrow");
 
 		materialMusicOn = hudMusic.renderer.material;

@@ -196,7 +196,6 @@ public class SaveSystem : MonoBehaviour {
 	}
 	
 	public virtual void saveGame() {
-		bool trueValue = true;
 		PlayerPrefs.SetInt("moedas", moedas);
 		PlayerPrefs.SetInt("moedasBlue", moedasBlue);
 		PlayerPrefs.SetInt("quantidadeGaruda", quantidadeGaruda);
@@ -208,8 +207,8 @@ public class SaveSystem : MonoBehaviour {
 		PlayerPrefs.SetInt("levelZapdos", levelZapdos);
 		PlayerPrefs.SetInt("levelDoublePoints", levelDoublePoints);
 		// Booleans are stored as 1 or 0, matching how Awake reads them back.
-		PlayerPrefs.SetInt("musicOn", musicOn == trueValue ? 1 : 0);
-		PlayerPrefs.SetInt("soundOn", soundOn == trueValue ? 1 : 0);
+		PlayerPrefs.SetInt("musicOn", musicOn ? 1 : 0);
+		PlayerPrefs.SetInt("soundOn", soundOn ? 1 : 0);
 		PlayerPrefs.SetInt("heroiSelected", heroiSelected);
 		PlayerPrefs.SetInt("modoSelected", modoSelected);
 			
